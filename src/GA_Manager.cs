@@ -1,0 +1,6 @@
+using UnityEngine;
+// GameAnalystic Manager
+
+public class GA_Manager : MonoBehaviour {
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlayerPass_ShotDerby : PlayerBase_ShotDerby
+{
+	void Awake()
+	{
+		stateType = PlayerState_ShotDerby.ShotDerby_Pass;
+	}
+}
