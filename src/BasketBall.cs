@@ -372,7 +372,7 @@ public class BasketBall : MonoBehaviour {
 		}
 	}
 
-	public void Set_ShootPosInfo(Vector3 shootPos, Vector3 goalPos, PlayerInfo shooter, string specialText)
+	public void Set_ShootPosInfo(Vector3 shootPos, Vector3 goalPos, PlayerInfo shooter, string specialText = "")
 	{
 		shootPos.y = goalPos.y = 0;
 		

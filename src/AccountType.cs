@@ -1,0 +1,5 @@
+public enum AccountType
+{
+	AccountType_None,
+	AccountType_GPGS
+}

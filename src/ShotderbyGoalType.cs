@@ -1,0 +1,7 @@
+public enum ShotderbyGoalType
+{
+	GoalType_Clean,
+	GoalType_Bank,
+	GoalType_Oops,
+	GoalType_Miss
+}

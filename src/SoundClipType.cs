@@ -1,0 +1,21 @@
+public enum SoundClipType
+{
+	SoundClipType_Start,
+	SoundClipType_AlarmCount,
+	SoundClipType_AlarmCount2,
+	SoundClipType_AlaramFinish,
+	SoundClipType_Cheer1,
+	SoundClipType_Cheer2,
+	SoundClipType_Change,
+	SoundClipType_Bosster,
+	SoundClipType_Dribble,
+	SoundClipType_Jump,
+	SoundClipType_Shooting,
+	SoundClipType_ShottingBounce,
+	SoundClipType_ShottingOk,
+	SoundClipType_DoubleClutch,
+	SoundClipType_DunkTwoHand,
+	SoundClipType_FeverShooting,
+	SoundClipType_EndWin,
+	SoundClipType_EndLost
+}

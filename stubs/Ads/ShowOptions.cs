@@ -1,0 +1,10 @@
+// Stand-in for Unity Ads' UnityEngine.Advertisements.ShowOptions: the callback that gets how the ad ended.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback { get; set; }
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Jobs 1 and 2 through the host's own scenes.
+public class LobbyTests
+{
+	static string NewSaveFolder() { return Path.Combine(Path.GetTempPath(), "freestyle-" + Guid.NewGuid().ToString("N")); }
+
+	static string Run(string saveFolder, params string[] commands)
+	{
+		StringWriter output = new StringWriter();
+		GameHost host = new GameHost(1, saveFolder, output);
+		foreach (string command in commands) host.Execute(command);
+		return output.ToString();
+	}
+
+	[Fact]
+	public void Start_ShowsTitleAndPlayInTheMachineLanguageAndLobbyMusic()
+	{
+		string shown = Run(NewSaveFolder(), "wait 1", "show");
+		Assert.Contains("Label_Title: \"FREE STYLE\"", shown);
+		Assert.Contains("Label_Play: \"PLAY\"", shown);
+		Assert.Contains("button_Sound: sprite btn_sound_on", shown);
+		Assert.Contains("bgm_Lobby", GameObject.Find("source_BGM").GetComponent<AudioSource>().played);
+	}
+
+	[Fact]
+	public void Sound_SwitchesOffAndOn_AndTheChoiceOutlastsARestart()
+	{
+		string save = NewSaveFolder();
+		string off = Run(save, "wait 1", "click UI_Lobby.ButtonDelegate_Sound", "show");
+		Assert.Contains("button_Sound: sprite btn_sound_off", off);
+		Assert.Equal(0f, GameObject.Find("source_BGM").GetComponent<AudioSource>().volume);
+
+		string again = Run(save, "wait 1", "show");
+		Assert.Contains("button_Sound: sprite btn_sound_off", again);
+
+		string on = Run(save, "wait 1", "click UI_Lobby.ButtonDelegate_Sound", "show");
+		Assert.Contains("button_Sound: sprite btn_sound_on", on);
+		Assert.Equal(1f, GameObject.Find("source_BGM").GetComponent<AudioSource>().volume);
+	}
+}
