@@ -117,9 +117,11 @@ public class Team : MonoBehaviour
 
 	public void OffenseFromDefense_ToAndroid()
 	{
+		if(isUserTeam) AndroidManager.instnace.OffenseFromDefense_ToAndroid();
 	}
 
 	public void DefenseFromOffense_ToAndroid()
 	{
+		if(isUserTeam) AndroidManager.instnace.DefenseFromOffense_ToAndroid();
 	}
 }
