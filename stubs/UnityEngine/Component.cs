@@ -74,6 +74,7 @@ namespace UnityEngine
 		internal float waitUntil = -1f;
 		internal Coroutine waitFor;
 		internal bool done;
+		internal int steppedFrame = -1;
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -238,7 +238,7 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in mb.coroutines.ToArray())
 			{
-				if (co.done || !mb.gameObject.activeInHierarchy) continue;
+				if (co.done || !mb.gameObject.activeInHierarchy || co.steppedFrame == Time.frameCount) continue;
 				if (co.waitFor != null && !co.waitFor.done) continue;
 				if (co.waitUntil >= 0 && Time.time + 1e-5f < co.waitUntil) continue;
 				Step(co);
@@ -249,6 +249,7 @@ namespace UnityEngine
 		// Runs a coroutine until its next yield and records what it waits for.
 		internal static void Step(Coroutine co)
 		{
+			co.steppedFrame = Time.frameCount;
 			co.waitFor = null;
 			co.waitUntil = -1f;
 			while (!co.done && co.stack.Count > 0)
