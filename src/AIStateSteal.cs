@@ -126,7 +126,10 @@ public class AIStateSteal : AIState
 				// 유저는 공 가진 선수를 바라보고 있어야 한다.
 				Vector3 toTarget = target.transform.position - player.transform.position;
 				toTarget.y = 0;
-				if(Vector3.Angle(player.transform.forward, toTarget) > player.stealUserSuccessAngle){
+				Vector3 forward = player.transform.forward;
+				forward.y = 0;
+				float angle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(forward.normalized, toTarget.normalized), -1f, 1f)) * Mathf.Rad2Deg;
+				if(angle > player.stealUserSuccessAngle){
 					probability = 0;
 				}
 			}

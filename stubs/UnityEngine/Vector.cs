@@ -47,6 +47,13 @@ namespace UnityEngine
 				this = zero;
 		}
 
+		public static float Angle(Vector3 from, Vector3 to)
+		{
+			float denominator = Mathf.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+			if (denominator < 1e-15f) return 0f;
+			return Mathf.Acos(Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f)) * Mathf.Rad2Deg;
+		}
+
 		public static float Dot(Vector3 lhs, Vector3 rhs)
 		{
 			return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
