@@ -4,6 +4,7 @@ using StateDictionary;
 public class AIStatePass : AIState 
 {
 	public float passSpeed = 10f;			// 공의 수평 속도
+	public float maxFlyTime = 0.8f;			// 먼 패스도 이 시간 안에 (높이 뜨지 않도록)
 	public float receiveHeight = 1.2f;		// 받는 선수의 가슴 높이
 	public float boundPassCheckWidth = 1f;	// 패스 경로에 이 거리 안으로 적이 있으면 바운드 패스
 
@@ -203,7 +204,8 @@ public class AIStatePass : AIState
 		Vector3 dir = end - start;
 		float length = dir.magnitude;
 
-		if(length < 3f){
+		// 짧거나 긴 패스는 바운드 하지 않는다.
+		if(length < 3f || length > 7f){
 			return false;
 		}
 		dir /= length;
@@ -225,16 +227,12 @@ public class AIStatePass : AIState
 		return false;
 	}
 
-	// 받는 선수의 움직임을 앞질러 가슴 높이로
+	// 받는 선수의 가슴 높이로 (받는 선수는 멈춰서 공을 기다린다)
 	Vector3 Get_ReceivePoint(Vector3 startPoint, float speed, out float flyTime)
 	{
 		Vector3 target = receiver.transform.position;
 		Vector3 ground = target - startPoint;	ground.y = 0;
-		flyTime = Mathf.Max(ground.magnitude / speed, 0.2f);
-
-		target += receiver.velocity * flyTime;
-		ground = target - startPoint;			ground.y = 0;
-		flyTime = Mathf.Max(ground.magnitude / speed, 0.2f);
+		flyTime = Mathf.Clamp(ground.magnitude / speed, 0.2f, maxFlyTime);
 
 		target.y = receiveHeight;
 		return target;
@@ -248,15 +246,17 @@ public class AIStatePass : AIState
 		return (target - startPoint) / flyTime - Physics.gravity * flyTime * 0.5f;
 	}
 
-	// 2/3 지점에서 바닥에 한 번 튀긴다.
+	// 2/3 지점에서 바닥에 한 번 튀긴다. (아래로 던진다)
 	Vector3 Get_BoundPassVelocity(Vector3 startPoint)
 	{
 		float flyTime;
-		Vector3 target = Get_ReceivePoint(startPoint, passSpeed * 0.8f, out flyTime);
+		Vector3 target = Get_ReceivePoint(startPoint, passSpeed, out flyTime);
 
 		Vector3 boundPoint = startPoint + (target - startPoint) * 0.66f;
 		boundPoint.y = player.ball.centerOffset;
-		float boundTime = flyTime * 0.66f;
+
+		float maxBoundTime = Mathf.Sqrt(2f * Mathf.Max(startPoint.y - boundPoint.y, 0.1f) / -Physics.gravity.y);
+		float boundTime = Mathf.Min(flyTime * 0.66f, maxBoundTime);
 
 		return (boundPoint - startPoint) / boundTime - Physics.gravity * boundTime * 0.5f;
 	}

@@ -3,8 +3,10 @@ using StateDictionary;
 
 public class AIStateSteal : AIState 
 {
-	public float stealDistance = 1.8f;		// 공 가진 선수와 이 거리 안이어야 스틸
+	public float stealDistance = 2f;		// 공 가진 선수와 이 거리 안이어야 스틸
 	public float looseBallTime = 0.3f;		// 뺏은 공이 스틸한 선수 손까지 가는 시간
+
+	PlayerInfo targetPlayer;
 
 	bool isUserSteal = false;
 	bool checkedSteal = false;
@@ -86,6 +88,15 @@ public class AIStateSteal : AIState
 			return;
 		}
 
+		// AI는 판정 전까지 공 가진 선수에게 파고든다.
+		if(!checkedSteal && !isUserSteal && targetPlayer != null){
+			Vector3 toTarget = targetPlayer.transform.position - player.transform.position;
+			toTarget.y = 0;
+			if(toTarget.magnitude > 0.8f){
+				player.movingControl.MoveTo(targetPlayer.transform.position - toTarget.normalized * 0.8f);
+			}
+		}
+
 		if(finishStealAnimation && !CheckChildren()){
 			if(player.havingBall){
 				aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_DRIBBLE, false);
@@ -128,8 +139,7 @@ public class AIStateSteal : AIState
 				toTarget.y = 0;
 				Vector3 forward = player.transform.forward;
 				forward.y = 0;
-				float angle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(forward.normalized, toTarget.normalized), -1f, 1f)) * Mathf.Rad2Deg;
-				if(angle > player.stealUserSuccessAngle){
+				if(Vector3.Angle(forward, toTarget) > player.stealUserSuccessAngle){
 					probability = 0;
 				}
 			}
@@ -139,6 +149,8 @@ public class AIStateSteal : AIState
 		}
 
 		Debug.Log("steal: " + player.name + (target != null ? " -> " + target.name : "") + (success ? " success" : " fail"));
+
+		player.movingControl.Stop();
 
 		if(success){
 			Steal_Success(target);
@@ -180,6 +192,7 @@ public class AIStateSteal : AIState
 		isUserSteal = false;
 		checkedSteal = false;
 		finishStealAnimation = false;
+		targetPlayer = null;
 
 		player.movingControl.ClearLookTarget();
 	}
@@ -194,9 +207,9 @@ public class AIStateSteal : AIState
 		player.movingControl.ClearChase();
 
 		// AI는 공 가진 선수를 바라본다.
-		PlayerInfo target = player.team.enemyTeam.ballOwner;
-		if(!isUserSteal && target != null){
-			player.movingControl.LookAt(target.transform);
+		targetPlayer = player.team.enemyTeam.ballOwner;
+		if(!isUserSteal && targetPlayer != null){
+			player.movingControl.LookAt(targetPlayer.transform);
 		}
 
 		player.animationControl.enableSteal = false;
