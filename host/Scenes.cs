@@ -7,14 +7,8 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	public static string DataFolder = FindData();
-
-	static string FindData()
-	{
-		for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
-			if (Directory.Exists(Path.Combine(dir, "data")) && File.Exists(Path.Combine(dir, "data", "DifficultTable.csv"))) return Path.Combine(dir, "data");
-		return "data";
-	}
+	// the data files, copied beside the host's program
+	public static string DataFolder = Path.Combine(AppContext.BaseDirectory, "data");
 
 	public static void RegisterAssets() { }
 
@@ -24,7 +18,10 @@ public static partial class Scenes
 		{
 			case "1. Logo": new GameObject("UI_Logo").AddComponent<UI_Logo>(); break;
 			case "2. Game": Game(); break;
-			default: Debug.Log("host: no scene " + name); break;
+			default:
+				if (Array.IndexOf(courts, name) >= 0) CourtScene(name);
+				else Debug.Log("host: no scene " + name);
+				break;
 		}
 	}
 
@@ -64,6 +61,15 @@ public static partial class Scenes
 		return b;
 	}
 
+	static UI_Follow3D Follow(string name, Transform parent, string text)
+	{
+		GameObject go = Obj(name, parent, false);
+		UI_Follow3D follow = go.AddComponent<UI_Follow3D>();
+		follow.label = go.AddComponent<UILabel>();
+		follow.label.text = text;
+		return follow;
+	}
+
 	static GameObject Find(string name)
 	{
 		foreach (GameObject go in Engine.SceneObjects())
@@ -92,6 +98,68 @@ public static partial class Scenes
 		}
 	}
 
+	// The match's screen: score, time and quarter labels, the quarter texts, the virtual pad with the joystick,
+	// the labels that follow the players, the result and pause popups.
+	static UI_InGame InGameUI(Transform ui)
+	{
+		UI_InGame inGame = Add<UI_InGame>("root_InGameUI", ui, false);
+		Transform t = inGame.transform;
+		inGame.uiCam = ui.GetComponent<Camera>();
+		inGame.startArray = new UISprite[4];
+		inGame.endArray = new UISprite[4];
+		for (int i = 0; i < 4; i++)
+		{
+			inGame.startArray[i] = Sprite("start_Quater" + (i + 1), t, "txt_start_quater" + (i + 1));
+			inGame.startArray[i].gameObject.SetActive(false);
+			inGame.endArray[i] = Sprite("end_Quater" + (i + 1), t, "txt_end_quater" + (i + 1));
+			inGame.endArray[i].gameObject.SetActive(false);
+		}
+		inGame.root_Special = Obj("root_Special", t, false);
+		inGame.illustArray = new UISprite[6];
+		for (int i = 0; i < 6; i++)
+		{
+			inGame.illustArray[i] = Sprite("illust" + i, inGame.root_Special.transform, "illust" + i);
+			inGame.illustArray[i].gameObject.SetActive(false);
+		}
+		// labels over the players
+		Transform playerText = (inGame.root_PlayerText = Obj("root_PlayerText", t)).transform;
+		inGame.uf_Guard = Follow("uf_Guard", playerText, "GUARD");
+		inGame.uf_Foward = Follow("uf_Foward", playerText, "FORWARD");
+		inGame.uf_Center = Follow("uf_Center", playerText, "CENTER");
+		inGame.uf_A = Follow("uf_A", playerText, "A");
+		inGame.uf_B = Follow("uf_B", playerText, "B");
+		inGame.uf_SpecialShoot = Follow("uf_SpecialShoot", playerText, "");
+		inGame.uf_RedShootSuccess = Follow("uf_RedShootSuccess", playerText, "");
+		inGame.uf_BlueShootSuccess = Follow("uf_BlueShootSuccess", playerText, "");
+		for (int i = 0; i < 3; i++) inGame.list_ActionLabel.Add(Follow("actionLabel" + i, playerText, ""));
+		inGame.label_ShootTiming = Label("label_ShootTiming", t);
+		inGame.label_ShootTiming.gameObject.SetActive(false);
+		inGame.alaram_OverOffenseTime = Obj("alaram_OverOffenseTime", t, false);
+		Label("label_OverOffenseTime", inGame.alaram_OverOffenseTime.transform, "OFFENSE TIME OVER");
+		inGame.alaram_HalfCourtViolation = Obj("alaram_HalfCourtViolation", t, false);
+		Label("label_HalfCourtViolation", inGame.alaram_HalfCourtViolation.transform, "HALF COURT VIOLATION");
+		inGame.root_Pause = Obj("root_Pause", t, false);
+		Label("label_Pause", inGame.root_Pause.transform, "PAUSE");
+
+		// the result: win, lose or draw and the rewards
+		Transform result = (inGame.root_Result = Obj("root_Result", t, false)).transform;
+		inGame.root_SingleResult = Obj("root_SingleResult", result, false);
+		inGame.root_CareerResult = Obj("root_CareerResult", result, false);
+		inGame.sprite_Win = Sprite("sprite_Win", result, "txt_win");
+		inGame.sprite_Lose = Sprite("sprite_Lose", result, "txt_lose");
+		inGame.sprite_Draw = Sprite("sprite_Draw", result, "txt_draw");
+		inGame.sprite_ChampLeague = Sprite("sprite_ChampLeague", result, "txt_champ_league");
+		inGame.sprite_ChampShip = Sprite("sprite_ChampShip", result, "txt_champ_ship");
+		foreach (string reward in new[] { "label_BasicReward", "label_WinReward", "label_SkillReward", "label_TotalReward" })
+			typeof(UI_InGame).GetField(reward).SetValue(inGame, Label(reward, result));
+		inGame.button_Next = Button("button_Next", inGame.root_CareerResult.transform, "btn_next");
+		inGame.root_Joystick = Obj("root_Joystick", t, false);
+		inGame.root_Joystick.AddComponent<UI_JoyStick>().uiCam = inGame.uiCam;
+		inGame.arrowToPlayer = Obj("arrowToPlayer", t, false);
+		inGame.arrowToPlayer.AddComponent<UISprite>().spriteName = "arrow";
+		return inGame;
+	}
+
 	// ---------- 2. Game: the lobby, its screens, the managers and the court with both teams ----------
 	static void Game()
 	{
@@ -101,7 +169,8 @@ public static partial class Scenes
 		Transform ui = uiRoot.transform;
 
 		// screens, hidden until opened
-		foreach (string screen in new[] { "root_MyTeamSelect", "root_SingleTeamSelect", "root_Tutorial", "root_PopupSelectPlay",
+		UI_SingleTeamSelect singleSelect = Add<UI_SingleTeamSelect>("root_SingleTeamSelect", ui, false);
+		foreach (string screen in new[] { "root_MyTeamSelect", "root_Tutorial", "root_PopupSelectPlay",
 			"root_PopupCheckCareer", "root_PopupNeedSign", "black_BeforeLogin" })
 			Obj(screen, ui, false);
 		UI_LeagueSelect leagueSelect = Add<UI_LeagueSelect>("root_LeagueSelect", ui, false);
@@ -117,12 +186,12 @@ public static partial class Scenes
 		lobby.button_Language = Button("button_Language", lobby.transform, "btn_language");
 
 		UI_Account account = Add<UI_Account>("UI_Account", ui);
-		UI_InGame inGameUI = Add<UI_InGame>("root_InGameUI", ui, false);
+		UI_InGame inGameUI = InGameUI(ui);
 
 		// managers
 		Add<Account_Manager>("Account_Manager", null);
 		Add<AndroidManager>("AndroidManager", null);
-		Add<Input_Manager>("Input_Manager", null);
+		Add<Input_Manager>("Input_Manager", null).virtualPad = inGameUI.root_Joystick;
 		Add<UI_GameEvent>("UI_GameEvent", null);
 		Sound_Manager sound = Add<Sound_Manager>("Sound_Manager", null);
 		sound.source_BGM = Add<AudioSource>("source_BGM", sound.transform);
@@ -136,8 +205,9 @@ public static partial class Scenes
 		InPlayManager inPlay = Court(inGameUI);
 		inPlay.title_text = title;
 		inPlay.play_text = play;
+		inPlay.gameLogic.uiJoystick = inGameUI.root_Joystick.GetComponent<UI_JoyStick>();
 
-		foreach (MonoBehaviour script in new MonoBehaviour[] { lobby, leagueSelect, myTeam, shotDerby, account, inGameUI })
+		foreach (MonoBehaviour script in new MonoBehaviour[] { lobby, singleSelect, leagueSelect, myTeam, shotDerby, account, inGameUI, inGameUI.root_Joystick.GetComponent<UI_JoyStick>() })
 			Wire(script);
 	}
 }

@@ -16,14 +16,6 @@ public class AISystem : MonoBehaviour
 		}
 	}
 
-	void Update()
-	{
-		// 현재 상태가 우선순위 순으로 자식 상태들의 조건을 확인한다
-		if(currentState != null && currentState.enabled) {
-			currentState.CheckChildren();
-		}
-	}
-
 	// 원하는 상태로 바로 전환
 	public void ChangeAIState_ToWanted(StateDictionary.AIState state, bool isUserInput)
 	{

@@ -58,7 +58,7 @@ public class PlayerInfo : MonoBehaviour
 	public float stealUserSuccessProbability = 50f;
 	public float stealUserSuccessAngle = 90f;
 	public float stealUserCoolTime = 1f;
-	public float shootProbability = 1f;
+	public float shootProbability = 60f;
 	public float shootUserProbability = 1f;
 	public float shootUserAbility = 0f;
 	public float reboundUserRange = 1f;
@@ -107,20 +107,24 @@ public class PlayerInfo : MonoBehaviour
 		distanceFromEnemyGoal = toGoal.magnitude;
 		enemyGoalDirection = toGoal.normalized;
 		locationDegree = 10f - distanceFromEnemyGoal;
+		if(!ShootScope.Get_EnableShootPos(pos, team.enemyGoal.position)) {
+			locationDegree = 0f;	// 골대 뒤는 공격 위치가 아니다
+		}
 
 		// 주변 선수
 		nearestEnemy = Get_Nearest(team.enemyTeam.player);
 		nearestTeamMate = Get_Nearest(team.player);
+		// 상대 선수로부터 멀어지는 방향 (가까운 선수일수록 크게)
 		neighbors.Clear();
 		openDirection = Vector3.zero;
 		for(int i = 0; i < team.enemyTeam.player.Length; i++) {
 			PlayerInfo enemy = team.enemyTeam.player[i];
 			Vector3 away = pos - enemy.transform.position;	away.y = 0f;
-			float dist = away.magnitude;
+			float dist = Mathf.Max(away.magnitude, 0.1f);
 			if(dist < neighborRange) {
 				neighbors.AddLast(enemy);
-				openDirection += away.normalized * (neighborRange - dist);
 			}
+			openDirection += away.normalized / (dist * dist);
 		}
 		neighborCount = neighbors.Count;
 		openDirection = openDirection.normalized;

@@ -8,6 +8,7 @@ public class PlayerMovingControl : MonoBehaviour
 	public float dribbleSpeed = 4f;
 	public float turnSpeed = 720f;
 	public float arriveDistance = 0.1f;
+	public float keepDistance = 0.8f;	// 다른 선수와 겹치지 않는 거리
 
 	public Vector3 groundDestination;
 	public bool showDestination = false;
@@ -25,9 +26,17 @@ public class PlayerMovingControl : MonoBehaviour
 		groundDestination = transform.position;
 	}
 
+	public float courtMargin = 1f;	// 코트 밖으로 나갈 수 있는 거리
+
 	public void MoveTo(Vector3 pos)
 	{
 		pos.y = 0f;
+		// 코트 안 (조금 밖까지) 으로만 이동
+		if(player != null && player.zoneSystem != null) {
+			Vector3 a = player.zoneSystem.leftTop.position, b = player.zoneSystem.rightBottom.position;
+			pos.x = Mathf.Clamp(pos.x, Mathf.Min(a.x, b.x) - courtMargin, Mathf.Max(a.x, b.x) + courtMargin);
+			pos.z = Mathf.Clamp(pos.z, Mathf.Min(a.z, b.z) - courtMargin, Mathf.Max(a.z, b.z) + courtMargin);
+		}
 		groundDestination = pos;
 		hasDestination = true;
 	}
@@ -95,6 +104,7 @@ public class PlayerMovingControl : MonoBehaviour
 			}
 		}
 		Set_Moving(moveDir != Vector3.zero);
+		Keep_Distance();
 
 		// 회전 : 바라볼 대상이 있으면 대상으로, 없으면 진행 방향으로
 		Vector3 face = moveDir;
@@ -104,6 +114,24 @@ public class PlayerMovingControl : MonoBehaviour
 		face.y = 0f;
 		if(navOn && face.sqrMagnitude > 0.0001f) {
 			transform.rotation = Quaternion.LookRotation(face);
+		}
+	}
+
+	// 다른 선수와 겹치면 서로 밀어낸다
+	void Keep_Distance()
+	{
+		if(!navOn || player == null || player.inPlay == null) {
+			return;
+		}
+		PlayerInfo[] players = player.inPlay.player;
+		for(int i = 0; i < players.Length; i++) {
+			if(players[i] == player) continue;
+			Vector3 away = transform.position - players[i].transform.position;	away.y = 0f;
+			float dist = away.magnitude;
+			if(dist < keepDistance) {
+				Vector3 dir = dist > 0.001f ? away / dist : transform.right;
+				transform.position += dir * (keepDistance - dist) * 0.5f;
+			}
 		}
 	}
 

@@ -6,7 +6,7 @@ public class ZoneSystem : MonoBehaviour
 	public InPlayManager inPlay;
 	public Transform leftTop;		// 코트 모서리
 	public Transform rightBottom;	// 코트 반대 모서리
-	public float underTheGoalRange = 2f;
+	public float underTheGoalRange = 1f;
 
 	public bool IsOnField(Vector3 pos)
 	{

@@ -25,6 +25,11 @@ namespace UnityEngine
 		public float length = 1f;
 		public bool loop;
 		public List<AnimationEvent> events = new List<AnimationEvent>();
+		// a float parameter the clip drives: peak * sin(pi * normalized time)
+		public string curveName;
+		public float curvePeak;
+		// child bones the clip moves from one local position to another until a normalized time
+		public List<BoneMove> bones = new List<BoneMove>();
 		public AnimationClip(string name, float length, bool loop, params AnimationEvent[] events)
 		{
 			this.name = name;
@@ -32,6 +37,14 @@ namespace UnityEngine
 			this.loop = loop;
 			this.events.AddRange(events);
 		}
+	}
+
+	public class BoneMove
+	{
+		public string name;
+		public Vector3 from, to;
+		public float until = 1f;
+		public BoneMove(string name, Vector3 from, Vector3 to, float until) { this.name = name; this.from = from; this.to = to; this.until = until; }
 	}
 
 	// The animator controller: its states by name (a state on layer 0 answers to "Name" and "Base.Name").
@@ -94,6 +107,12 @@ namespace UnityEngine
 			LayerState s;
 			bool same = layers.TryGetValue(l, out s) && s.hash == stateNameHash;
 			if (same && float.IsNegativeInfinity(normalizedTime)) return;
+			if (s != null && s.clip != clip)
+				foreach (BoneMove move in s.clip.bones)
+				{
+					Transform bone = FindBone(transform, move.name);
+					if (bone != null) bone.localPosition = move.from;
+				}
 			float start = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * clip.length;
 			layers[l] = new LayerState { hash = stateNameHash, clip = clip, time = start };
 		}
@@ -129,6 +148,13 @@ namespace UnityEngine
 				LayerState s = pair.Value;
 				float from = s.time;
 				s.time += dt * speed;
+				float t = Mathf.Clamp01(s.time / s.clip.length);
+				if (s.clip.curveName != null) floats[s.clip.curveName] = s.clip.curvePeak * Mathf.Sin(Mathf.PI * t);
+				foreach (BoneMove move in s.clip.bones)
+				{
+					Transform bone = FindBone(transform, move.name);
+					if (bone != null) bone.localPosition = Vector3.Lerp(move.from, move.to, Mathf.Clamp01(t / move.until));
+				}
 				foreach (AnimationEvent e in s.clip.events)
 				{
 					if (layers[pair.Key] != s || !gameObject.activeInHierarchy) break;
@@ -143,6 +169,17 @@ namespace UnityEngine
 					}
 				}
 			}
+		}
+
+		static Transform FindBone(Transform t, string boneName)
+		{
+			if (t.name == boneName) return t;
+			foreach (Transform c in t.children)
+			{
+				Transform found = FindBone(c, boneName);
+				if (found != null) return found;
+			}
+			return null;
 		}
 
 		internal override Component CloneComponent()

@@ -216,10 +216,11 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Running() { return ActiveScripts().FindAll(Runs); }
 
+		// Update calls reach a script once its Start has run.
 		static void ForEach(List<MonoBehaviour> scripts, string method)
 		{
 			foreach (MonoBehaviour mb in scripts)
-				if (Runs(mb)) Call(mb, method);
+				if (mb.started && Runs(mb)) Call(mb, method);
 		}
 
 		static void RunInvokes(MonoBehaviour mb)
