@@ -167,7 +167,7 @@ public static partial class Scenes
 			GameObject go = new GameObject("Model");
 			go.AddComponent<Animator>().runtimeAnimatorController = Animations.Player();
 			PlayerAnimationControl control = go.AddComponent<PlayerAnimationControl>();
-			go.AddComponent<RootMotion.FinalIK.BipedIK>();
+			RootMotion.FinalIK.BipedIK ik = go.AddComponent<RootMotion.FinalIK.BipedIK>();
 			go.AddComponent<BoosterEffect>().enabled = false;
 			control.modelColor = modelType.Contains("Blue") ? CharacterModelColor.ModelColor_Blue : CharacterModelColor.ModelColor_Red;
 			Add<SkinnedMeshRenderer>("Mesh_" + modelType, go.transform);
@@ -179,6 +179,8 @@ public static partial class Scenes
 				Hand hand = Add<Hand>(i == 0 ? "LeftHand" : "RightHand", go.transform);
 				hand.isLeftHand = i == 0;
 				hand.transform.localPosition = i == 0 ? Animations.LeftHand : Animations.RightHand;
+				if (i == 0) ik.references.leftHand = hand.transform;
+				else ik.references.rightHand = hand.transform;
 			}
 			GameObject block = Obj("BlockCollider", go.transform);
 			block.tag = "Player";

@@ -114,17 +114,20 @@ public class PlayerInfo : MonoBehaviour
 		// 주변 선수
 		nearestEnemy = Get_Nearest(team.enemyTeam.player);
 		nearestTeamMate = Get_Nearest(team.player);
-		// 상대 선수로부터 멀어지는 방향 (가까운 선수일수록 크게)
+		// 가까운 상대 선수로부터 멀어지는 방향, 없으면 골대 밑에서 벗어나는 방향
 		neighbors.Clear();
 		openDirection = Vector3.zero;
 		for(int i = 0; i < team.enemyTeam.player.Length; i++) {
 			PlayerInfo enemy = team.enemyTeam.player[i];
 			Vector3 away = pos - enemy.transform.position;	away.y = 0f;
-			float dist = Mathf.Max(away.magnitude, 0.1f);
+			float dist = away.magnitude;
 			if(dist < neighborRange) {
 				neighbors.AddLast(enemy);
+				openDirection += away.normalized * (neighborRange - dist);
 			}
-			openDirection += away.normalized / (dist * dist);
+		}
+		if(openDirection.sqrMagnitude < 0.0001f) {
+			openDirection = -enemyGoalDirection;
 		}
 		neighborCount = neighbors.Count;
 		openDirection = openDirection.normalized;

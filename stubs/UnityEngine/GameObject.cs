@@ -239,7 +239,13 @@ namespace UnityEngine
 						f.SetValue(c, na);
 					}
 					else if (v != null && !(v is string) && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false))
-						f.SetValue(c, typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null));
+					{
+						// a serialized plain class is copied, and its references into the hierarchy point to the clone
+						object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+						foreach (FieldInfo inner in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+							if (inner.GetValue(copy) is Object io && map.TryGetValue(io, out Object no)) inner.SetValue(copy, no);
+						f.SetValue(c, copy);
+					}
 					else if (v is IList list && v.GetType().IsGenericType)
 					{
 						IList nl = (IList)Activator.CreateInstance(v.GetType());
