@@ -3,20 +3,11 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // Jobs 1 and 2 through the host's own scenes.
 public class LobbyTests
 {
-	static string NewSaveFolder() { return Path.Combine(Path.GetTempPath(), "freestyle-" + Guid.NewGuid().ToString("N")); }
-
-	static string Run(string saveFolder, params string[] commands)
-	{
-		StringWriter output = new StringWriter();
-		GameHost host = new GameHost(1, saveFolder, output);
-		foreach (string command in commands) host.Execute(command);
-		return output.ToString();
-	}
+	static string NewSaveFolder() { return TestHost.NewSaveFolder(); }
+	static string Run(string saveFolder, params string[] commands) { return TestHost.Run(saveFolder, commands); }
 
 	[Fact]
 	public void Start_ShowsTitleAndPlayInTheMachineLanguageAndLobbyMusic()

@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Boots the host's own scenes and runs its commands, as `dotnet run --project host` does.
+public static class TestHost
+{
+	public static string NewSaveFolder() { return Path.Combine(Path.GetTempPath(), "freestyle-" + Guid.NewGuid().ToString("N")); }
+
+	public static GameHost host;
+	static StringWriter output;
+
+	public static string Run(string saveFolder, params string[] commands)
+	{
+		output = new StringWriter();
+		host = new GameHost(1, saveFolder, output);
+		return Then(commands);
+	}
+
+	// more commands on the running host; what they printed
+	public static string Then(params string[] commands)
+	{
+		int from = output.GetStringBuilder().Length;
+		foreach (string command in commands) host.Execute(command);
+		return output.ToString().Substring(from);
+	}
+
+	// lobby -> Play -> Single, the chosen buttons of the single team select, start
+	public static string[] SingleMatch(params string[] choices)
+	{
+		List<string> commands = new List<string> { "wait 1", "click UI_Lobby.ButtonDelegate_Play", "click UI_Lobby.ButtonDelegate_SinglePlay" };
+		foreach (string choice in choices) commands.Add("click UI_SingleTeamSelect." + choice);
+		commands.Add("click UI_SingleTeamSelect.ButtonDelegate_Start");
+		return commands.ToArray();
+	}
+}
