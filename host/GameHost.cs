@@ -78,34 +78,30 @@ public class GameHost
 		Frame();
 	}
 
-	// What tapping a button does: call Component.Method on the active instance of that script.
+	// What tapping a button does: call Component.Method on the active instance of that script (else, as a button
+	// wired to a hidden screen's script, on any instance).
 	void Click(string target, string argument)
 	{
 		int dot = target.LastIndexOf('.');
 		string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+		Component script = null;
 		foreach (GameObject go in Engine.SceneObjects())
-		{
-			if (!go.activeInHierarchy) continue;
 			foreach (Component c in go.GetComponents<Component>())
-			{
-				if (c.GetType().Name != typeName || (c is Behaviour b && !b.enabled)) continue;
-				MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (m == null) { output.WriteLine("host: " + typeName + " has no " + method); return; }
-				object[] args = null;
-				if (m.GetParameters().Length == 1)
-				{
-					Type p = m.GetParameters()[0].ParameterType;
-					if (p == typeof(GameObject)) args = new object[] { FindByName(argument) };
-					else if (p == typeof(string)) args = new object[] { argument };
-					else args = new object[] { Convert.ChangeType(argument, p, CultureInfo.InvariantCulture) };
-				}
-				try { m.Invoke(c, args); }
-				catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-				Frame();
-				return;
-			}
+				if (c.GetType().Name == typeName && (script == null || go.activeInHierarchy && !script.gameObject.activeInHierarchy)) script = c;
+		if (script == null) { output.WriteLine("host: no " + typeName); return; }
+		MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		if (m == null) { output.WriteLine("host: " + typeName + " has no " + method); return; }
+		object[] args = null;
+		if (m.GetParameters().Length == 1)
+		{
+			Type p = m.GetParameters()[0].ParameterType;
+			if (p == typeof(GameObject)) args = new object[] { FindByName(argument) };
+			else if (p == typeof(string)) args = new object[] { argument };
+			else args = new object[] { Convert.ChangeType(argument, p, CultureInfo.InvariantCulture) };
 		}
-		output.WriteLine("host: no active " + typeName);
+		try { m.Invoke(script, args); }
+		catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+		Frame();
 	}
 
 	static GameObject FindByName(string name)

@@ -170,7 +170,7 @@ public static partial class Scenes
 
 		// screens, hidden until opened
 		UI_SingleTeamSelect singleSelect = Add<UI_SingleTeamSelect>("root_SingleTeamSelect", ui, false);
-		foreach (string screen in new[] { "root_MyTeamSelect", "root_Tutorial", "root_PopupSelectPlay",
+		foreach (string screen in new[] { "root_Tutorial", "root_PopupSelectPlay",
 			"root_PopupCheckCareer", "root_PopupNeedSign", "black_BeforeLogin" })
 			Obj(screen, ui, false);
 		UI_LeagueSelect leagueSelect = Add<UI_LeagueSelect>("root_LeagueSelect", ui, false);
@@ -187,6 +187,7 @@ public static partial class Scenes
 
 		UI_Account account = Add<UI_Account>("UI_Account", ui);
 		UI_InGame inGameUI = InGameUI(ui);
+		MonoBehaviour[] menus = Menus(ui, account);
 
 		// managers
 		Add<Account_Manager>("Account_Manager", null);
@@ -208,6 +209,8 @@ public static partial class Scenes
 		inPlay.gameLogic.uiJoystick = inGameUI.root_Joystick.GetComponent<UI_JoyStick>();
 
 		foreach (MonoBehaviour script in new MonoBehaviour[] { lobby, singleSelect, leagueSelect, myTeam, shotDerby, account, inGameUI, inGameUI.root_Joystick.GetComponent<UI_JoyStick>() })
+			Wire(script);
+		foreach (MonoBehaviour script in menus)
 			Wire(script);
 	}
 }

@@ -47,6 +47,14 @@ public static partial class Scenes
 		Player_ModelResources models = managerObj.AddComponent<Player_ModelResources>();
 		foreach (StateDictionary.PlayerModelType type in Enum.GetValues(typeof(StateDictionary.PlayerModelType)))
 			models.list_PlayerModel.Add(new PlayerModelInfo { modelType = type, modelPrefab = ModelPrefab(type.ToString()) });
+		// the career opponents' models, loaded by name
+		foreach (string league in new[] { "Downtown/", "Champion/" })
+			for (int round = 1; round <= 5; round++)
+				foreach (StateDictionary.PlayerPosition position in positions)
+				{
+					string resource = league + round + "_team_" + position.ToString().ToLower();
+					Resources.Register(resource, ModelPrefab(resource));
+				}
 		ShootScope scope = managerObj.AddComponent<ShootScope>();
 		scope.inManager = inPlay;
 		scope.enableLineRender = true;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 // 싱글 모드 팀 선택 : 팀 색, 난이도, 쿼터 수를 고르고 경기 시작
 public class UI_SingleTeamSelect : MonoBehaviour {
@@ -16,7 +17,7 @@ public class UI_SingleTeamSelect : MonoBehaviour {
 		if( InPlayManager.isReStart )
 		{
 			InPlayManager.Instnace.userTeamID = InPlayManager.reStartTeamID;
-			ButtonDelegate_Start();
+			StartCoroutine( Co_StartNextFrame() );
 			return;
 		}
 		Update_Label();
@@ -48,6 +49,13 @@ public class UI_SingleTeamSelect : MonoBehaviour {
 	{
 		InPlayManager.quaterCount = Mathf.Clamp( count, 1, 4 );
 		Update_Label();
+	}
+
+	// 씬이 막 불려진 뒤에는 다른 스크립트들의 Start 가 끝난 다음 프레임에 시작
+	IEnumerator Co_StartNextFrame()
+	{
+		yield return null;
+		ButtonDelegate_Start();
 	}
 
 	public void ButtonDelegate_Start()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,9 +16,26 @@ public static class TestHost
 
 	public static string Run(string saveFolder, params string[] commands)
 	{
+		FreshStatics();
 		output = new StringWriter();
 		host = new GameHost(1, saveFolder, output);
 		return Then(commands);
+	}
+
+	// the game's static fields as a new process has them: their first values, kept before any game ran
+	static Dictionary<FieldInfo, object> firstStatics;
+
+	static void FreshStatics()
+	{
+		if (firstStatics == null)
+		{
+			firstStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(InPlayManager).Assembly.GetTypes())
+				if (!type.IsGenericTypeDefinition)
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+						if (!f.IsLiteral && !f.IsInitOnly) firstStatics[f] = f.GetValue(null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> pair in firstStatics) pair.Key.SetValue(null, pair.Value);
 	}
 
 	// more commands on the running host; what they printed
