@@ -18,6 +18,7 @@ public static partial class Scenes
 		{
 			case "1. Logo": new GameObject("UI_Logo").AddComponent<UI_Logo>(); break;
 			case "2. Game": Game(); break;
+			case "3. ShotDerby": ShotDerbyScene(); break;
 			default:
 				if (Array.IndexOf(courts, name) >= 0) CourtScene(name);
 				else Debug.Log("host: no scene " + name);
@@ -206,6 +207,9 @@ public static partial class Scenes
 		inPlay.title_text = title;
 		inPlay.play_text = play;
 		inPlay.gameLogic.uiJoystick = inGameUI.root_Joystick.GetComponent<UI_JoyStick>();
+
+		// the shot derby's screens (the in-game one beside root_ShotDerby, which hides when the game starts)
+		ShotDerbyUI(ui, shotDerby);
 
 		foreach (MonoBehaviour script in new MonoBehaviour[] { lobby, singleSelect, leagueSelect, myTeam, shotDerby, account, inGameUI, inGameUI.root_Joystick.GetComponent<UI_JoyStick>() })
 			Wire(script);
