@@ -145,6 +145,8 @@ public static partial class Scenes
 		Widgets(inGame, shop, false, "sprite_Selected");
 		inGame.sprite_Selected.spriteName = "item_selected";
 		inGame.button_Point = inGame.button_ItemPoint.gameObject;
+		foreach (UIButton item in new[] { inGame.button_ItemPoint, inGame.button_ItemTime, inGame.button_ItemMiss, inGame.button_ItemClean })
+			item.disabledSprite = item.normalSprite + "_bought";
 		DerbyButton("button_ItemBuy", shop, "btn_buy");
 		DerbyButton("button_ItemStart", shop, "btn_start");
 		Label("label_CoinWill", Part(inGame, "root_CoinWill", shop), "BUY THIS ITEM FOR 10,000 COINS?");

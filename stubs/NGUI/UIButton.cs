@@ -1,9 +1,11 @@
-// Stand-in for NGUI's UIButton: its normal sprite (shown by the UISprite on the same object) and whether it takes taps.
+// Stand-in for NGUI's UIButton: its normal sprite (shown by the UISprite on the same object), whether it takes taps
+// and, as NGUI, its disabled sprite shown while it does not.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
 	string mNormalSprite;
+	public string disabledSprite;
 
 	public string normalSprite
 	{
@@ -36,9 +38,12 @@ public class UIButton : MonoBehaviour
 		set
 		{
 			if (isEnabled == value) return;
+			string normal = normalSprite;
 			Collider col = collider;
 			if (col != null) col.enabled = value;
 			else enabled = value;
+			UISprite sprite = GetComponent<UISprite>();
+			if (sprite != null && !string.IsNullOrEmpty(disabledSprite)) sprite.spriteName = value ? normal : disabledSprite;
 		}
 	}
 }
