@@ -73,8 +73,8 @@ public static partial class Scenes
 		inPlay.backboard_North = Add<MeshRenderer>("backboard_North", null);
 		inPlay.backboard_South = Add<MeshRenderer>("backboard_South", null);
 		inPlay.pos_BackBoard = Obj("pos_BackBoard", null).transform;
-		inPlay.root_ExitPopUp = Obj("root_ExitPopUp", null, false);
-		Label("label_Exit", inPlay.root_ExitPopUp.transform, "EXIT?");
+		// the exit popup is a prefab: Escape makes a copy of it under the UI camera
+		inPlay.root_ExitPopUp = Engine.BuildAsset(() => { GameObject popup = new GameObject("root_ExitPopUp"); Label("label_Exit", popup.transform, "EXIT?"); return popup; });
 
 		ZoneSystem zone = Add<ZoneSystem>("ZoneSystem", null);
 		zone.leftTop = Obj("leftTop", zone.transform).transform;
