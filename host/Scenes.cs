@@ -185,6 +185,10 @@ public static partial class Scenes
 		UILabel play = Label("Label_Play", lobby.transform);
 		lobby.button_Sound = Button("button_Sound", lobby.transform, "btn_sound_on");
 		lobby.button_Language = Button("button_Language", lobby.transform, "btn_language");
+		foreach (string button in new[] { "button_Play", "button_MyTeam", "button_ShotDerby" })
+			Button(button, lobby.transform, "btn_" + button.Substring(7).ToLower());
+		foreach (string button in new[] { "button_Single", "button_Career", "button_Close" })
+			Button(button, Find("root_PopupSelectPlay").transform, "btn_" + button.Substring(7).ToLower());
 
 		UI_Account account = Add<UI_Account>("UI_Account", ui);
 		UI_InGame inGameUI = InGameUI(ui);
