@@ -139,21 +139,7 @@ public static partial class Scenes
 	{
 		GameObject go = Obj(name, null);
 		go.transform.position = new Vector3(0f, 3.05f, GoalZ * side);
-		SphereCollider trigger = go.AddComponent<SphereCollider>();
-		trigger.radius = 0.1f;
-		trigger.isTrigger = true;
-		for (int i = 0; i < 12; i++)
-		{
-			float a = i * Mathf.PI / 6f;
-			GameObject ring = Obj("ring", go.transform);
-			ring.tag = "Goal";
-			ring.transform.localPosition = new Vector3(Mathf.Cos(a) * 0.23f, 0f, Mathf.Sin(a) * 0.23f);
-			ring.AddComponent<SphereCollider>().radius = 0.02f;
-		}
-		GameObject board = Obj("backboard", go.transform);
-		board.tag = "Goal";
-		board.transform.localPosition = new Vector3(0f, 0.3f, 0.4f * side);
-		board.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1.05f, 0.05f);
+		Hoop(go, Vector3.zero, 12, "Goal", side);
 		GoalHoop goal = go.AddComponent<GoalHoop>();
 		goal.team = team;
 		goal.standAni = Add<Animation>("standAni", go.transform);
@@ -164,6 +150,28 @@ public static partial class Scenes
 		foreach (string effect in new[] { "effect_Goal", "effect_ComboGoal", "effect_ComboRing" })
 			typeof(GoalHoop).GetField(effect).SetValue(goal, Obj(effect, go.transform, false));
 		return goal;
+	}
+
+	// The hoop's colliders on the goal object: a small trigger at the ring's centre, the ring as small spheres tagged
+	// Goal, the board behind it (on the side given).
+	static void Hoop(GameObject go, Vector3 triggerCenter, int ringParts, string boardTag, float side)
+	{
+		SphereCollider trigger = go.AddComponent<SphereCollider>();
+		trigger.radius = 0.1f;
+		trigger.center = triggerCenter;
+		trigger.isTrigger = true;
+		for (int i = 0; i < ringParts; i++)
+		{
+			float a = i * 2f * Mathf.PI / ringParts;
+			GameObject ring = Obj("ring", go.transform);
+			ring.tag = "Goal";
+			ring.transform.localPosition = new Vector3(Mathf.Cos(a) * 0.23f, 0f, Mathf.Sin(a) * 0.23f);
+			ring.AddComponent<SphereCollider>().radius = 0.02f;
+		}
+		GameObject board = Obj(boardTag == "Goal" ? "backboard" : boardTag, go.transform);
+		board.tag = boardTag;
+		board.transform.localPosition = new Vector3(0f, 0.3f, 0.4f * side);
+		board.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1.05f, 0.05f);
 	}
 
 	// A player's model: animator with the animation table, IK, the booster's ghost effect, hands, head and ball bones,

@@ -55,22 +55,7 @@ public static partial class Scenes
 	{
 		GameObject go = Obj("Goal", root);
 		go.transform.position = new Vector3(0f, 3.05f, DerbyGoalZ);
-		SphereCollider trigger = go.AddComponent<SphereCollider>();
-		trigger.radius = 0.1f;
-		trigger.center = new Vector3(0f, -0.12f, 0f);
-		trigger.isTrigger = true;
-		for (int i = 0; i < 16; i++)
-		{
-			float a = i * Mathf.PI / 8f;
-			GameObject ring = Obj("ring", go.transform);
-			ring.tag = "Goal";
-			ring.transform.localPosition = new Vector3(Mathf.Cos(a) * 0.23f, 0f, Mathf.Sin(a) * 0.23f);
-			ring.AddComponent<SphereCollider>().radius = 0.02f;
-		}
-		GameObject board = Obj("BackBoard", go.transform);
-		board.tag = "BackBoard";
-		board.transform.localPosition = new Vector3(0f, 0.3f, 0.4f);
-		board.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1.05f, 0.05f);
+		Hoop(go, new Vector3(0f, -0.12f, 0f), 16, "BackBoard", 1f);
 		GoalHoop goal = go.AddComponent<GoalHoop>();
 		goal.standAni = Add<Animation>("standAni", go.transform);
 		goal.aNet = Add<Animation>("aNet", go.transform);
