@@ -42,6 +42,8 @@ public static partial class Scenes
 		inPlay.gameRule.inPlay = inPlay;
 		inPlay.gameLogic = managerObj.AddComponent<GameLogic>();
 		inPlay.gameLogic.inPlay = inPlay;
+		// the project's script execution order: the lobby starts after the managers (a restart starts the match from it)
+		Engine.ExecutionOrder[typeof(UI_Lobby)] = 100;
 		inPlay.difficultTable = managerObj.AddComponent<DifficultTable>();
 		inPlay.difficultTable.csvTable = new TextAsset(File.ReadAllText(Path.Combine(DataFolder, "DifficultTable.csv")));
 		Player_ModelResources models = managerObj.AddComponent<Player_ModelResources>();
@@ -65,8 +67,8 @@ public static partial class Scenes
 		inPlay.backboard_North = Add<MeshRenderer>("backboard_North", null);
 		inPlay.backboard_South = Add<MeshRenderer>("backboard_South", null);
 		inPlay.pos_BackBoard = Obj("pos_BackBoard", null).transform;
-		inPlay.root_ExitPopUp = Obj("root_ExitPopUp", null, false);
-		Label("label_Exit", inPlay.root_ExitPopUp.transform, "EXIT?");
+		// a prefab, cloned under the UI camera when it opens
+		inPlay.root_ExitPopUp = Engine.BuildAsset(() => { GameObject go = new GameObject("root_ExitPopUp"); Label("label_Exit", go.transform, "EXIT?"); return go; });
 
 		ZoneSystem zone = Add<ZoneSystem>("ZoneSystem", null);
 		zone.leftTop = Obj("leftTop", zone.transform).transform;

@@ -119,7 +119,7 @@ public class AIStateRoaming : AIState
 	public override bool CheckCondition()
 	{
 		// 사용자가 직접 플레이어를 조작하는 상황에서는 이 상태를 거치지 않도록 한다.
-		if(player.curUserInput)
+		if(player.curUserInput || player.amIreceiver)
 			return false;
 		
 		if(player.teamID == StateDictionary.TeamID.NORTH_TEAM){

@@ -145,12 +145,13 @@ public class Team : MonoBehaviour
 		if(userPlayer == null) {
 			return;
 		}
-		receivePlayer_A = null;
-		receivePlayer_B = null;
+		// 패스한 선수는 누른 버튼의 자리로 (OffenseAction_Pass), 나머지는 그대로 둔다
+		if(receivePlayer_A == userPlayer || receivePlayer_A == receivePlayer_B) receivePlayer_A = null;
+		if(receivePlayer_B == userPlayer) receivePlayer_B = null;
 		for(int i = 0; i < player.Length; i++) {
-			if(player[i] == userPlayer) continue;
+			if(player[i] == userPlayer || player[i] == receivePlayer_A || player[i] == receivePlayer_B) continue;
 			if(receivePlayer_A == null) receivePlayer_A = player[i];
-			else receivePlayer_B = player[i];
+			else if(receivePlayer_B == null) receivePlayer_B = player[i];
 		}
 		if(isUserTeam && actionState == StateDictionary.TeamActionState.OFFENSE && receivePlayer_A != null && receivePlayer_B != null) {
 			inPlay.root_InGameUI.PlayerText_ClearReceiveTarget();

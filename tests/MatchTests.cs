@@ -15,11 +15,14 @@ public class MatchTests
 		List<string> commands = new List<string>(TestHost.SingleMatch("ButtonDelegate_Easy", "ButtonDelegate_Quater 1"));
 		commands.Add("wait 1");
 		commands.Add("show");
-		// the user's part is only to pass the ball in at his team's throw-ins (A)
-		for (int i = 0; i < 40; i++) { commands.Add("wait 2"); commands.Add("key down A"); commands.Add("key up A"); }
-		commands.Add("wait 5");
-		commands.Add("show");
 		string output = TestHost.Run(save, commands.ToArray());
+		// the user's part is only to pass the ball in at his team's throw-ins (A)
+		for (int i = 0; i < 80; i++)
+		{
+			output += TestHost.Then("wait 1");
+			if (inPlay.ball.state == StateDictionary.BallState.THROW_IN_SOUTH || inPlay.ball.state == StateDictionary.BallState.OUT_OF_PLAY && inPlay.south.havingBall) output += TestHost.Then("key down A", "key up A");
+		}
+		output += TestHost.Then("wait 5", "show");
 
 		Assert.Contains("start_Quater1: sprite txt_start_quater1", output);
 		Assert.Contains("label_TimeLeft: \"0\"", output);
