@@ -185,6 +185,19 @@ public class PlayerInfo : MonoBehaviour
 		created.transform.parent = model.parent;
 		created.transform.localPosition = model.localPosition;
 		created.transform.localRotation = model.localRotation;
+
+		// 머리 뼈는 새 모델의 같은 자리 뼈로 (머리 위 글자, 화면 밖 화살표가 따라간다)
+		if(headBone != null) {
+			string path = null;
+			for(Transform t = headBone; t != null && t != model; t = t.parent) {
+				path = path == null ? t.name : t.name + "/" + path;
+			}
+			Transform head = path != null ? created.transform.Find(path) : null;
+			if(head != null) {
+				headBone = head;
+			}
+		}
+
 		Destroy(model.gameObject);
 		model = created.transform;
 	}

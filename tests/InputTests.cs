@@ -61,6 +61,17 @@ public class InputTests
 		Assert.Contains("pass: " + mateA.name + " -> " + mateB.name, TestHost.Then("click UI_JoyStick.ButtonDelegate_Bbutton", "wait 1"));
 	}
 
+	[Fact]
+	public void Arrow_ShowsTheWayToTheUserOffScreen()
+	{
+		TestHost.Run(TestHost.NewSaveFolder(), TestHost.SingleMatch());
+		TestHost.Then("wait 3");
+		user.movingControl.SetPosition(new Vector3(-9f, 0f, -14f));
+		Assert.Contains("arrowToPlayer: sprite arrow", TestHost.Then("wait 0.1", "show"));
+		user.movingControl.SetPosition(new Vector3(0f, 0f, -2f));
+		Assert.DoesNotContain("arrowToPlayer", TestHost.Then("wait 0.1", "show"));
+	}
+
 	// the user with the ball 5 m in front of the goal he attacks, the defenders far away
 	static void AtShootingSpot()
 	{
