@@ -29,7 +29,7 @@ public class InputTests
 	}
 
 	[Fact]
-	public void Keyboard_AndPad_MoveThePlayer_PassToTheLabelledMates_AndShoot()
+	public void Keyboard_AndPad_MoveThePlayer_AndPassToTheLabelledMates()
 	{
 		TestHost.Run(TestHost.NewSaveFolder(), TestHost.SingleMatch());
 		TestHost.Then("wait 3");
@@ -46,19 +46,19 @@ public class InputTests
 		TestHost.Then("wait 0.3");
 		Assert.True((user.transform.position - from).magnitude < 0.1f);
 
-		// offense: A passes to the mate labelled A, the passer takes his label
+		// offense: S passes to the mate labelled B, the passer takes his label
 		MatchWithTheBall();
 		PlayerInfo passer = user, mateA = inPlay.south.receivePlayer_A, mateB = inPlay.south.receivePlayer_B;
-		Assert.Contains("uf_A: \"A\"", TestHost.Then("show"));
-		Assert.Contains("pass: " + passer.name + " -> " + mateA.name, TestHost.Then("key down A", "key up A", "wait 1"));
-		Until(() => user == mateA && user.havingBall, 3f);
-		Assert.Same(mateA, user);
-		Assert.Same(passer, inPlay.south.receivePlayer_A);
-		Assert.Same(mateB, inPlay.south.receivePlayer_B);
-		Assert.Same(passer.headBone, UI_InGame.instance.uf_A.followTrans);
-		// the pad's B button passes to the mate labelled B
+		Assert.Contains("uf_B: \"B\"", TestHost.Then("show"));
+		Assert.Contains("pass: " + passer.name + " -> " + mateB.name, TestHost.Then("key down S", "key up S", "wait 1"));
+		Until(() => user == mateB && user.havingBall, 3f);
+		Assert.Same(mateB, user);
+		Assert.Same(mateA, inPlay.south.receivePlayer_A);
+		Assert.Same(passer, inPlay.south.receivePlayer_B);
+		Assert.Same(passer.headBone, UI_InGame.instance.uf_B.followTrans);
+		// the pad's A button passes to the mate labelled A
 		TestHost.Then("wait 0.5");
-		Assert.Contains("pass: " + mateA.name + " -> " + mateB.name, TestHost.Then("click UI_JoyStick.ButtonDelegate_Bbutton", "wait 1"));
+		Assert.Contains("pass: " + mateB.name + " -> " + mateA.name, TestHost.Then("click UI_JoyStick.ButtonDelegate_Abutton", "wait 1"));
 	}
 
 	[Fact]
