@@ -128,7 +128,7 @@ public class InputTests
 		Assert.NotNull(GameObject.Find(inPlay.south.guard.animationControl.name + "(Clone)"));
 		Assert.True(pad.boosterGage < gauge);
 		// the gauge runs out: the speed and the effect go
-		TestHost.Then("wait " + (gauge / 0.5f));
+		TestHost.Then("wait " + (gauge / 0.5f).ToString(System.Globalization.CultureInfo.InvariantCulture));
 		Assert.Equal(speed, inPlay.south.guard.movingControl.forwardSpeed, 3);
 		Assert.False(inPlay.south.guard.GetComponentInChildren<BoosterEffect>().enabled);
 		TestHost.Then("click UI_JoyStick.ButtonDelegate_DbuttonRelese", "wait 2");
