@@ -42,8 +42,6 @@ public static partial class Scenes
 		inPlay.gameRule.inPlay = inPlay;
 		inPlay.gameLogic = managerObj.AddComponent<GameLogic>();
 		inPlay.gameLogic.inPlay = inPlay;
-		// the project's script execution order: the lobby starts after the managers (a restart starts the match from it)
-		Engine.ExecutionOrder[typeof(UI_Lobby)] = 100;
 		inPlay.difficultTable = managerObj.AddComponent<DifficultTable>();
 		inPlay.difficultTable.csvTable = new TextAsset(File.ReadAllText(Path.Combine(DataFolder, "DifficultTable.csv")));
 		Player_ModelResources models = managerObj.AddComponent<Player_ModelResources>();

@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -215,17 +214,7 @@ namespace UnityEngine
 			return list;
 		}
 
-		// Unity's Script Execution Order (a project setting the host hands in): lower numbers start and update
-		// first, the rest (0) in their usual order.
-		public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
-
-		static int Order(MonoBehaviour mb) { int order; return ExecutionOrder.TryGetValue(mb.GetType(), out order) ? order : 0; }
-
-		static List<MonoBehaviour> Running()
-		{
-			List<MonoBehaviour> list = ActiveScripts().FindAll(Runs);
-			return ExecutionOrder.Count == 0 ? list : list.OrderBy(Order).ToList();
-		}
+		static List<MonoBehaviour> Running() { return ActiveScripts().FindAll(Runs); }
 
 		// Update calls reach a script once its Start has run.
 		static void ForEach(List<MonoBehaviour> scripts, string method)
