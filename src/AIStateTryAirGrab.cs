@@ -46,15 +46,7 @@ public class AIStateTryAirGrab : AIState
 		}
 
 		if(finishGrabAnimation && !CheckChildren()){
-			if(player.havingBall){
-				aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_DRIBBLE, false);
-			}else if(player.ball.state == BallState.FREE){
-				aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_CHASETHEBALL, false);
-			}else if(player.team.actionState == TeamActionState.OFFENSE){
-				aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_ROAMING, false);
-			}else{
-				aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_MANMARKING, false);
-			}
+			aiSystem.ChangeAIState_AfterAction();
 		}
 	}
 

@@ -34,6 +34,20 @@ public class AISystem : MonoBehaviour
 		currentState.ChangeTo(next);
 	}
 
+	// 동작이 끝난 뒤 상황에 맞는 상태로
+	public void ChangeAIState_AfterAction()
+	{
+		if(player.havingBall) {
+			ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_DRIBBLE, false);
+		} else if(player.ball.state == StateDictionary.BallState.FREE) {
+			ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_CHASETHEBALL, false);
+		} else if(player.team.actionState == StateDictionary.TeamActionState.OFFENSE) {
+			ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_ROAMING, false);
+		} else {
+			ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_MANMARKING, false);
+		}
+	}
+
 	public void ChangeTo_UserInput()
 	{
 		player.curUserInput = true;
