@@ -26,7 +26,7 @@ public class PlayerMovingControl : MonoBehaviour
 		groundDestination = transform.position;
 	}
 
-	public float courtMargin = 1f;	// 코트 밖으로 나갈 수 있는 거리
+	public float courtMargin = 2f;	// 코트 밖으로 나갈 수 있는 거리
 
 	public void MoveTo(Vector3 pos)
 	{

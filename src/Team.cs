@@ -235,9 +235,12 @@ public class Team : MonoBehaviour
 			player[i].transform.LookAt(pos + toCenter);
 		}
 		actionState = isOffense ? StateDictionary.TeamActionState.OFFENSE : StateDictionary.TeamActionState.DEFENSE;
+		// 공격팀 가드가 스로인 자리에서 공을 들고 시작한다
 		if(isOffense) {
-			inPlay.ball.rigidbody.velocity = Vector3.zero;
-			inPlay.ball.transform.position = throwIn.position + Vector3.up * 1f;
+			guard.movingControl.SetPosition(throwIn.position);
+			guard.animationControl.Set_BallToDefaultBone();
+			HaveBall(guard);
+			guard.aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_DRIBBLE, false);
 		}
 	}
 
