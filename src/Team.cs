@@ -196,6 +196,10 @@ public class Team : MonoBehaviour
 		passReceiver = null;
 		for(int i = 0; i < player.Length; i++) {
 			player[i].amIreceiver = false;
+			// 공을 가졌던 선수도 드리블을 끝낸다 (멈출 때 풀린 공을 다시 손에 붙이지 않도록)
+			if(player[i].aiSystem.currentState != null && player[i].aiSystem.currentState.stateEnum == StateDictionary.AIState.AISTATE_DRIBBLE) {
+				player[i].aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_CHASETHEBALL, false);
+			}
 			player[i].movingControl.AllClear();
 		}
 	}
