@@ -17,7 +17,6 @@ public class GameHost
 		Engine.Reset();
 		UnityEngine.Random.InitState(seed);
 		PlayerPrefs.SetFolder(saveFolder);
-		Scenes.RegisterAssets();
 		Engine.SceneBuilder = Scenes.Build;
 		Application.LoadLevel("1. Logo");
 		Frame();

@@ -139,22 +139,14 @@ public static partial class Scenes
 	{
 		GameObject go = Obj(name, null);
 		go.transform.position = new Vector3(0f, 3.05f, GoalZ * side);
-		Hoop(go, Vector3.zero, 12, "Goal", side);
-		GoalHoop goal = go.AddComponent<GoalHoop>();
+		GoalHoop goal = Hoop(go, Vector3.zero, 12, "Goal", side);
 		goal.team = team;
-		goal.standAni = Add<Animation>("standAni", go.transform);
-		goal.aNet = Add<Animation>("aNet", go.transform);
-		goal.pNet = Obj("pNet", go.transform);
-		goal.rNet = Obj("rNet", go.transform, false);
-		goal.playerBone = Obj("playerBone", go.transform).transform;
-		foreach (string effect in new[] { "effect_Goal", "effect_ComboGoal", "effect_ComboRing" })
-			typeof(GoalHoop).GetField(effect).SetValue(goal, Obj(effect, go.transform, false));
 		return goal;
 	}
 
-	// The hoop's colliders on the goal object: a small trigger at the ring's centre, the ring as small spheres tagged
-	// Goal, the board behind it (on the side given).
-	static void Hoop(GameObject go, Vector3 triggerCenter, int ringParts, string boardTag, float side)
+	// The hoop on the goal object: a small trigger at the ring's centre, the ring as small spheres tagged Goal, the
+	// board behind it (on the side given), and the GoalHoop with its animations, nets and effects.
+	static GoalHoop Hoop(GameObject go, Vector3 triggerCenter, int ringParts, string boardTag, float side)
 	{
 		SphereCollider trigger = go.AddComponent<SphereCollider>();
 		trigger.radius = 0.1f;
@@ -172,6 +164,15 @@ public static partial class Scenes
 		board.tag = boardTag;
 		board.transform.localPosition = new Vector3(0f, 0.3f, 0.4f * side);
 		board.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1.05f, 0.05f);
+		GoalHoop goal = go.AddComponent<GoalHoop>();
+		goal.standAni = Add<Animation>("standAni", go.transform);
+		goal.aNet = Add<Animation>("aNet", go.transform);
+		goal.pNet = Obj("pNet", go.transform);
+		goal.rNet = Obj("rNet", go.transform, false);
+		goal.playerBone = Obj("playerBone", go.transform).transform;
+		foreach (string effect in new[] { "effect_Goal", "effect_ComboGoal", "effect_ComboRing" })
+			typeof(GoalHoop).GetField(effect).SetValue(goal, Obj(effect, go.transform, false));
+		return goal;
 	}
 
 	// A player's model: animator with the animation table, IK, the booster's ghost effect, hands, head and ball bones,

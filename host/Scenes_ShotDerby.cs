@@ -55,16 +55,7 @@ public static partial class Scenes
 	{
 		GameObject go = Obj("Goal", root);
 		go.transform.position = new Vector3(0f, 3.05f, DerbyGoalZ);
-		Hoop(go, new Vector3(0f, -0.12f, 0f), 16, "BackBoard", 1f);
-		GoalHoop goal = go.AddComponent<GoalHoop>();
-		goal.standAni = Add<Animation>("standAni", go.transform);
-		goal.aNet = Add<Animation>("aNet", go.transform);
-		goal.pNet = Obj("pNet", go.transform);
-		goal.rNet = Obj("rNet", go.transform, false);
-		goal.playerBone = Obj("playerBone", go.transform).transform;
-		foreach (string effect in new[] { "effect_Goal", "effect_ComboGoal", "effect_ComboRing" })
-			typeof(GoalHoop).GetField(effect).SetValue(goal, Obj(effect, go.transform, false));
-		return goal;
+		return Hoop(go, new Vector3(0f, -0.12f, 0f), 16, "BackBoard", 1f);
 	}
 
 	static BasketBall_Shotderby DerbyBall()
