@@ -10,7 +10,6 @@ public static partial class Scenes
 	// the data files, copied beside the host's program
 	public static string DataFolder = Path.Combine(AppContext.BaseDirectory, "data");
 
-
 	public static void Build(string name)
 	{
 		switch (name)
