@@ -133,6 +133,9 @@ public class InputTests
 		Assert.False(inPlay.south.guard.GetComponentInChildren<BoosterEffect>().enabled);
 		TestHost.Then("click UI_JoyStick.ButtonDelegate_DbuttonRelese", "wait 2");
 		Assert.Contains("sprite_BoosterGage: sprite  fill 0.2", TestHost.Then("show"));
+		// the ghosts left the team whole: the user still passes
+		Until(UserHasTheBall, 30f);
+		Assert.Contains("pass: " + user.name, TestHost.Then("wait 0.5", "key down A", "key up A", "wait 1"));
 	}
 
 	[Fact]

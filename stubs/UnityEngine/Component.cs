@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -141,6 +142,14 @@ namespace UnityEngine
 		{
 			MonoBehaviour c = (MonoBehaviour)base.CloneComponent();
 			c.CopyRuntimeState();
+			// as Unity's clone, a game script's fields that are not serialized (not public, or [NonSerialized]) start as in a new instance
+			if (GetType().Assembly != typeof(MonoBehaviour).Assembly)
+			{
+				object fresh = Activator.CreateInstance(GetType(), true);
+				for (Type t = GetType(); t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsPublic || f.IsNotSerialized) f.SetValue(c, f.GetValue(fresh));
+			}
 			return c;
 		}
 		void CopyRuntimeState()
