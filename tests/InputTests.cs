@@ -151,6 +151,9 @@ public class InputTests
 		Assert.Contains("label_TimeRight: \"57\"", TestHost.Then("click UI_InGame.ButtonDelegate_PauseResume", "wait 2", "show"));
 		Assert.Equal(1f, Time.timeScale);
 
+		// a second Android pause over the popup does nothing: resume runs the clock again
+		TestHost.Then("click AndroidManager.ButtonPause_FromAndroid", "click AndroidManager.ButtonPause_FromAndroid", "click UI_InGame.ButtonDelegate_PauseResume");
+		Assert.Equal(1f, Time.timeScale);
 		TestHost.Then("click AndroidManager.ButtonPause_FromAndroid");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("label_Exit: \"EXIT?\"", TestHost.Then("key down Escape", "key up Escape", "show"));
