@@ -175,8 +175,7 @@ public static partial class Scenes
 		return goal;
 	}
 
-	// A player's model: animator with the animation table, IK, the booster's ghost effect, hands, head and ball bones,
-	// and the block collider over his head (on only while he jumps to block).
+	// A player's model: animator with the animation table, IK, the booster's ghost effect, hands, head and ball bones.
 	static GameObject ModelPrefab(string modelType)
 	{
 		return Engine.BuildAsset(() =>
@@ -199,12 +198,6 @@ public static partial class Scenes
 				if (i == 0) ik.references.leftHand = hand.transform;
 				else ik.references.rightHand = hand.transform;
 			}
-			GameObject block = Obj("BlockCollider", go.transform);
-			block.tag = "Player";
-			block.transform.localPosition = new Vector3(0f, 2.5f, 0.3f);
-			BoxCollider box = block.AddComponent<BoxCollider>();
-			box.size = new Vector3(1f, 1f, 1f);
-			box.enabled = false;
 			return go;
 		});
 	}
@@ -230,6 +223,11 @@ public static partial class Scenes
 		info.model = model.transform;
 		info.headBone = model.transform.Find("head");
 		info.animationControl = model.GetComponent<PlayerAnimationControl>();
+		// the block collider over his head, on only while he jumps to block; the player's, so the swapped model keeps the round's size
+		GameObject block = Obj("BlockCollider", go.transform);
+		block.tag = "Player";
+		block.transform.localPosition = new Vector3(0f, 2.5f, 0.3f);
+		block.AddComponent<BoxCollider>().enabled = false;
 
 		AIStates(go, info.aiSystem);
 		return info;

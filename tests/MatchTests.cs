@@ -52,6 +52,10 @@ public class MatchTests
 		Assert.Equal(17.5f, inPlay.north.guard.aiDifficultData.shootIgnoreProbability, 3);
 		Assert.Equal(0f, inPlay.south.guard.aiDifficultData.shootIgnoreProbability, 3);
 		Assert.Equal(1f + 1.2f * 2, inPlay.south.guard.reboundUserRange, 3);
+		// the round's block range scales the AI's block collider, and outlasts the model swap
+		Assert.Equal(1.05f, inPlay.north.guard.GetComponentInChildren<BoxCollider>().size.x, 3);
+		TestHost.Run(save, TestHost.SingleMatch("ButtonDelegate_Hard"));
+		Assert.Equal(1.3f, inPlay.north.guard.GetComponentInChildren<BoxCollider>().size.x, 3);
 	}
 
 	[Theory]
