@@ -131,6 +131,7 @@ public static partial class Scenes
 		inGame.uf_RedShootSuccess = Follow("uf_RedShootSuccess", playerText, "");
 		inGame.uf_BlueShootSuccess = Follow("uf_BlueShootSuccess", playerText, "");
 		for (int i = 0; i < 3; i++) inGame.list_ActionLabel.Add(Follow("actionLabel" + i, playerText, ""));
+		inGame.label_Quater = Label("label_Quater", t);
 		inGame.label_ShootTiming = Label("label_ShootTiming", t);
 		inGame.label_ShootTiming.gameObject.SetActive(false);
 		inGame.alaram_OverOffenseTime = Obj("alaram_OverOffenseTime", t, false);
@@ -177,6 +178,7 @@ public static partial class Scenes
 
 		// screens, hidden until opened
 		UI_SingleTeamSelect singleSelect = Add<UI_SingleTeamSelect>("root_SingleTeamSelect", ui, false);
+		singleSelect.label_Quater = Label("label_Quater", singleSelect.transform);
 		foreach (string screen in new[] { "root_Tutorial", "root_PopupSelectPlay",
 			"root_PopupCheckCareer", "root_PopupNeedSign", "black_BeforeLogin" })
 			Obj(screen, ui, false);

@@ -25,6 +25,7 @@ public class MatchTests
 		output += TestHost.Then("wait 5", "show");
 
 		Assert.Contains("start_Quater1: sprite txt_start_quater1", output);
+		Assert.Contains("label_Quater: \"1\"", output);
 		Assert.Contains("label_TimeLeft: \"0\"", output);
 		Assert.Contains("pass: North_", output);
 		Assert.Contains("pass: South_", output);
