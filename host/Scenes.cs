@@ -150,6 +150,7 @@ public static partial class Scenes
 		inGame.sprite_Draw = Sprite("sprite_Draw", result, "txt_draw");
 		inGame.sprite_ChampLeague = Sprite("sprite_ChampLeague", inGame.root_CareerResult.transform, "txt_champ_league");
 		inGame.sprite_ChampShip = Sprite("sprite_ChampShip", inGame.root_CareerResult.transform, "txt_champ_ship");
+		inGame.sprite_ChampLeague.enabled = inGame.sprite_ChampShip.enabled = false;
 		foreach (string reward in new[] { "label_BasicReward", "label_WinReward", "label_SkillReward", "label_TotalReward" })
 			typeof(UI_InGame).GetField(reward).SetValue(inGame, Label(reward, result));
 		inGame.button_Next = Button("button_Next", inGame.root_CareerResult.transform, "btn_next");

@@ -102,6 +102,7 @@ public class UI_Lobby : MonoBehaviour {
 		// check my team
 		if( Account_Manager.instance.gameData.myTeamID == StateDictionary.TeamID.NONE )
 		{
+			InPlayManager.isMyteam = false;
 			root_PopupCheckCareer.SetActive( true );
 		}
 		else

@@ -68,6 +68,7 @@ public class UI_SingleTeamSelect : MonoBehaviour {
 	public void ButtonDelegate_Back()
 	{
 		this.gameObject.SetActive( false );
+		UI_Account.instance.SetUI_LeagueSelect( true );
 		root_Lobby.SetActive( true );
 	}
 

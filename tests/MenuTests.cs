@@ -30,6 +30,11 @@ public class MenuTests
 		Assert.Equal(2, data.curRound);
 		Assert.Contains("label_TeamnameRight: \"GREEN\"", TestHost.Then("click UI_InGame.ButtonDelegate_Next", "wait 3", "show"));
 		Assert.Equal(2, inPlay.curPlayRound);
+		// a drawn career match: the draw text, no champion texts
+		inPlay.GameFinish();
+		string draw = TestHost.Then("wait 6", "show");
+		Assert.Contains("sprite_Draw: sprite", draw);
+		Assert.DoesNotContain("sprite_Champ", draw);
 
 		// the team is chosen once: career goes straight to the league select
 		Assert.Contains("sprite_League: sprite village_league", TestHost.Run(save, career[0], career[1], career[2], "show"));
@@ -68,7 +73,13 @@ public class MenuTests
 		Assert.Equal(StateDictionary.DifficultMode.Hard, InPlayManager.difficultMode);
 
 		Win();
-		Assert.Contains("Label_Title: \"FREE STYLE\"", TestHost.Then("click UI_InGame.ButtonDelegate_ResultLobby", "wait 1", "show"));
+		// My Team with no career team asks for one, once
+		Assert.Contains("CHOOSE YOUR CAREER TEAM FIRST", TestHost.Then("click UI_InGame.ButtonDelegate_MyTeam", "wait 1", "show"));
+		TestHost.Then(TestHost.SingleMatch());
+		Win();
+		string lobby = TestHost.Then("click UI_InGame.ButtonDelegate_ResultLobby", "wait 1", "show");
+		Assert.Contains("Label_Title: \"FREE STYLE\"", lobby);
+		Assert.DoesNotContain("CHOOSE YOUR CAREER TEAM FIRST", lobby);
 		data.myTeamID = StateDictionary.TeamID.SOUTH_TEAM;
 		TestHost.Then(TestHost.SingleMatch());
 		Win();
@@ -104,7 +115,9 @@ public class MenuTests
 	public void MoreCoins_OnlyAFinishedAdPays()
 	{
 		string save = TestHost.NewSaveFolder();
-		Assert.Contains("WATCH AN AD", TestHost.Run(save, "wait 2", "click UI_Lobby.ButtonDelegate_Tutorial", "show"));
+		// the button is back in the lobby after Play, Single, Back
+		Assert.Contains("button_MoreCoin: sprite", TestHost.Run(save, "wait 2", "click UI_Lobby.ButtonDelegate_Play", "click UI_Lobby.ButtonDelegate_SinglePlay", "click UI_SingleTeamSelect.ButtonDelegate_Back", "show"));
+		Assert.Contains("WATCH AN AD", TestHost.Then("click UI_Lobby.ButtonDelegate_Tutorial", "show"));
 		TestHost.Then("click UI_InGame.View_AD");
 		Assert.Equal(0, data.coin);
 		Advertisement.nextResult = ShowResult.Finished;
