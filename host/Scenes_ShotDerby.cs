@@ -90,7 +90,7 @@ public static partial class Scenes
 	{
 		foreach (string button in new[] { "btn_single_play", "btn_connect", "btn_tutorial", "btn_back" })
 			DerbyButton(button, shotDerby.transform, button);
-		shotDerby.root_WaitingRoom = Add<UI_WaitingRoom>("root_WaitingRoom", ui, false);
+		shotDerby.root_WaitingRoom = Add<UI_WaitingRoom>("root_WaitingRoom", shotDerby.transform, false);
 		Label("label_WaitingRoom", shotDerby.root_WaitingRoom.transform, "WAITING FOR AN OPPONENT...");
 
 		UI_ShotDerbyIngame inGame = Add<UI_ShotDerbyIngame>("root_ShotDerbyIngame", ui, false);

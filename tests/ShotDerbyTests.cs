@@ -112,6 +112,8 @@ public class ShotDerbyTests
 	{
 		string shown = TestHost.Run(TestHost.NewSaveFolder(), "wait 1", "click UI_Lobby.ButtonDelegate_ShotDerby", "click UI_ShotDerby.ButtonDelegate_Connect", "show");
 		Assert.Contains("WAITING FOR AN OPPONENT", shown);
+		// it goes with the shot-derby screen
+		Assert.DoesNotContain("WAITING FOR AN OPPONENT", Then("click UI_ShotDerby.ButtonDelegate_Back", "show"));
 	}
 
 	// From the first spot (distance 1.8 m: 50 bonus): clean 200, bank 150, nice 100, miss and oops nothing.
