@@ -186,7 +186,7 @@ public static partial class Scenes
 		UI_LeagueSelect leagueSelect = Add<UI_LeagueSelect>("root_LeagueSelect", ui, false);
 		UI_MyTeam myTeam = Add<UI_MyTeam>("root_MyTeam", ui, false);
 		UI_ShotDerby shotDerby = Add<UI_ShotDerby>("root_ShotDerby", ui, false);
-		Find("root_Tutorial").AddComponent<UI_Tutorial>();
+		UI_Tutorial tutorial = Find("root_Tutorial").AddComponent<UI_Tutorial>();
 
 		// lobby
 		UI_Lobby lobby = Add<UI_Lobby>("root_Lobby", ui);
@@ -225,7 +225,7 @@ public static partial class Scenes
 		// the shot derby's screens (the in-game one beside root_ShotDerby, which hides when the game starts)
 		ShotDerbyUI(ui, shotDerby);
 
-		foreach (MonoBehaviour script in new MonoBehaviour[] { lobby, singleSelect, leagueSelect, myTeam, shotDerby, account, inGameUI, inGameUI.root_Joystick.GetComponent<UI_JoyStick>() })
+		foreach (MonoBehaviour script in new MonoBehaviour[] { lobby, singleSelect, leagueSelect, myTeam, shotDerby, tutorial, account, inGameUI, inGameUI.root_Joystick.GetComponent<UI_JoyStick>() })
 			Wire(script);
 		foreach (MonoBehaviour script in menus)
 			Wire(script);

@@ -59,6 +59,15 @@ public class MatchTests
 		Assert.Equal(1.3f, inPlay.north.guard.GetComponentInChildren<BoxCollider>().size.x, 3);
 	}
 
+	[Fact]
+	public void LeagueSelectTutorial_PlacesThePlayers_AndBackReturnsToTheLeagueSelect()
+	{
+		TestHost.Run(TestHost.NewSaveFolder(), "wait 2", "click UI_Lobby.ButtonDelegate_Play", "click UI_Lobby.ButtonDelegate_CareerPlay",
+			"click UI_MyTeamSelect.ButtonDelegate_Red", "click UI_LeagueSelect.ButtonDelegate_Myteam");
+		Assert.Equal(new Vector3(-3f, 0f, 10f), inPlay.south.forward.transform.position);
+		Assert.Contains("sprite_League: sprite village_league", TestHost.Then("click UI_Tutorial.ButtonDelegate_Back", "show"));
+	}
+
 	[Theory]
 	[InlineData(6.0f, 2)]
 	[InlineData(6.75f, 2)]
