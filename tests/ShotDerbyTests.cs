@@ -53,7 +53,9 @@ public class ShotDerbyTests
 		Assert.Contains("label_CurScore: \"250\"", shot);
 		Assert.Equal(1, GameLogic_Shotderby.instance.playerMe.curPosIndex);
 
-		// pause stops the clock
+		// a touch on the pause button starts no shot; pause stops the clock
+		Then("touch down 240 60");
+		Assert.False(GameLogic_Shotderby.instance.playerMe.isSwipeStart);
 		string time = UI_ShotDerbyIngame.instance.label_Time.text;
 		Assert.Contains("label_Pause: \"PAUSE\"", Then("click UI_ShotDerbyIngame.ButtonDelegate_Pause", "wait 3", "show"));
 		Assert.Equal(time, UI_ShotDerbyIngame.instance.label_Time.text);
