@@ -33,20 +33,17 @@ public class UICamera : MonoBehaviour
 	}
 
 	// Whether an active widget with a collider lies under the screen point: the widget's rectangle (its size about
-	// its centre, in its transform) seen through an active UI camera.
+	// its centre, in its transform) seen through the UI camera.
 	public static bool Raycast(Vector3 inPos)
 	{
-		foreach (GameObject go in Engine.SceneObjects())
+		Camera cam = mainCamera;
+		if (cam == null) return false;
+		foreach (UIWidget w in cam.GetComponentsInChildren<UIWidget>())
 		{
-			UICamera ui = go.GetComponent<UICamera>();
-			if (ui == null || !ui.isActiveAndEnabled) continue;
-			foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>())
-			{
-				if (!w.enabled || w.collider == null || !w.collider.enabled) continue;
-				Vector3 a = ui.camera.WorldToScreenPoint(w.transform.TransformPoint(new Vector3(-w.width, -w.height, 0f) * 0.5f));
-				Vector3 b = ui.camera.WorldToScreenPoint(w.transform.TransformPoint(new Vector3(w.width, w.height, 0f) * 0.5f));
-				if (Mathf.Min(a.x, b.x) <= inPos.x && inPos.x <= Mathf.Max(a.x, b.x) && Mathf.Min(a.y, b.y) <= inPos.y && inPos.y <= Mathf.Max(a.y, b.y)) return true;
-			}
+			if (!w.enabled || w.collider == null || !w.collider.enabled) continue;
+			Vector3 a = cam.WorldToScreenPoint(w.transform.TransformPoint(new Vector3(-w.width, -w.height, 0f) * 0.5f));
+			Vector3 b = cam.WorldToScreenPoint(w.transform.TransformPoint(new Vector3(w.width, w.height, 0f) * 0.5f));
+			if (Mathf.Min(a.x, b.x) <= inPos.x && inPos.x <= Mathf.Max(a.x, b.x) && Mathf.Min(a.y, b.y) <= inPos.y && inPos.y <= Mathf.Max(a.y, b.y)) return true;
 		}
 		return false;
 	}
