@@ -16,6 +16,11 @@ public class MatchTests
 		commands.Add("wait 1");
 		commands.Add("show");
 		string output = TestHost.Run(save, commands.ToArray());
+		// the AI's first pass reaches its receiver
+		for (int i = 0; i < 300 && !output.Contains("pass: North_"); i++) output += TestHost.Then("wait 0.1");
+		string receiver = Regex.Match(output, "pass: North_\\w+ -> (\\w+)").Groups[1].Value;
+		output += TestHost.Then("wait 1");
+		Assert.Equal(receiver, inPlay.north.ballOwner?.name);
 		// the user's part is only to pass the ball in at his team's throw-ins (A)
 		for (int i = 0; i < 80; i++)
 		{
