@@ -16,9 +16,6 @@ namespace UnityEngine.Advertisements
 			Debug.Log("ads: unity ads initialized, game id " + appId + (testMode ? ", test mode" : ""));
 		}
 
-		// The stand-in always has an ad at hand.
-		public static bool IsReady() { return true; }
-
 		public static void Show(string zoneId, ShowOptions options)
 		{
 			ShowResult result = nextResult;

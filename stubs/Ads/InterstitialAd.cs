@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads' GoogleMobileAds.Api.InterstitialAd: prints that the ad was loaded, shown or destroyed.
+// Stand-in for Google Mobile Ads' GoogleMobileAds.Api.InterstitialAd: prints that the ad was loaded or shown.
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -28,12 +28,6 @@ namespace GoogleMobileAds.Api
 			}
 			loaded = false;
 			Debug.Log("ads: interstitial " + adUnitId + " shown");
-		}
-
-		public void Destroy()
-		{
-			loaded = false;
-			Debug.Log("ads: interstitial " + adUnitId + " destroyed");
 		}
 	}
 }

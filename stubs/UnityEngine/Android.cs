@@ -47,8 +47,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void CallStatic(string methodName, params object[] args) { CallStatic<object>(methodName, args); }
-
 		public T GetStatic<T>(string fieldName)
 		{
 			if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity") return (T)(object)new AndroidJavaObject("currentActivity");

@@ -63,12 +63,9 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal int hash;
 		public float normalizedTime;
 		public float length;
 		public bool loop;
-		public int nameHash { get { return hash; } }
-		public bool IsName(string name) { return Animator.StringToHash(name) == hash || Animator.StringToHash("Base." + name) == hash; }
 	}
 
 	public struct AnimationInfo
@@ -83,7 +80,6 @@ namespace UnityEngine
 
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1f;
-		public bool applyRootMotion;
 		Dictionary<int, LayerState> layers = new Dictionary<int, LayerState>();
 		Dictionary<string, float> floats = new Dictionary<string, float>();
 
@@ -127,7 +123,7 @@ namespace UnityEngine
 		{
 			LayerState s;
 			if (!layers.TryGetValue(layerIndex, out s)) return new AnimatorStateInfo();
-			return new AnimatorStateInfo { hash = s.hash, normalizedTime = s.time / s.clip.length, length = s.clip.length, loop = s.clip.loop };
+			return new AnimatorStateInfo { normalizedTime = s.time / s.clip.length, length = s.clip.length, loop = s.clip.loop };
 		}
 
 		public AnimationInfo[] GetCurrentAnimationClipState(int layerIndex)

@@ -64,9 +64,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
@@ -134,9 +131,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time)); }
 		public void CancelInvoke() { invokes.Clear(); }
 		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Key == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Exists(i => i.Key == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 
 		internal override Component CloneComponent()
 		{

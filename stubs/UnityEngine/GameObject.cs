@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal bool isAsset;
 		bool active = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -168,7 +167,6 @@ namespace UnityEngine
 				if (go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
@@ -204,7 +202,6 @@ namespace UnityEngine
 			GameObject copy = new GameObject(source.name);
 			copy.isAsset = false;
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.active = source.active;
 			map[source] = copy;
 			Transform st = source.transform, ct = copy.transform;

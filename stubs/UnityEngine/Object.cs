@@ -47,22 +47,11 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Engine.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (type.IsInstanceOfType(c)) return c;
-			return null;
 		}
 	}
 

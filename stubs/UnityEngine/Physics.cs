@@ -6,28 +6,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public float mass = 1f;
 		public float drag;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (mode == ForceMode.Impulse) velocity += force / mass;
-			else if (mode == ForceMode.VelocityChange) velocity += force;
-			else if (mode == ForceMode.Acceleration) velocity += force * Time.fixedDeltaTime;
-			else velocity += force / mass * Time.fixedDeltaTime;
-		}
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public class PhysicMaterial : Object

@@ -6,15 +6,12 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
 
 	public class TextAsset : Object
 	{
 		public string text;
 		public TextAsset(string text) { this.text = text; }
 	}
-
-	public class Shader : Object { }
 
 	public class Material : Object
 	{
@@ -24,7 +21,6 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; textures = new Dictionary<string, Texture>(source.textures); }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
-		public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
 	}
 
 	public class Renderer : Component
@@ -93,7 +89,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		public bool mute;
 		public bool isPlaying;
 		// what it was asked to play, in order
 		public List<string> played = new List<string>();

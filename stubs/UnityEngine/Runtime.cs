@@ -27,17 +27,12 @@ namespace UnityEngine
 		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
 	}
 
-	public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, Android, IPhonePlayer }
-
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; }
 		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name, false); }
 		public static void LoadLevelAdditive(string name) { Engine.LoadLevel(name, true); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
-		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 	}
 
 	public static class Debug
@@ -79,12 +74,9 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-		public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
 
@@ -142,19 +134,10 @@ namespace UnityEngine
 			string v; float f;
 			return TryGet(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue;
 		}
-		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue)
-		{
-			string v; int i;
-			return TryGet(key, out v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ? i : defaultValue;
-		}
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return TryGet(key, out v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static void Save()
 		{

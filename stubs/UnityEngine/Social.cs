@@ -36,8 +36,6 @@ namespace UnityEngine
 			if (callback != null) callback(user.authenticated);
 		}
 
-		public static void ShowAchievementsUI() { Debug.Log("social: show achievements"); }
-		public static void ShowLeaderboardUI() { Debug.Log("social: show leaderboards"); }
 
 		// Signs in at once (the callback runs inside Authenticate); a failed sign-in leaves the user signed out.
 		class LocalUser : ILocalUser
