@@ -45,18 +45,10 @@ public class Account_Manager : MonoBehaviour {
 		gameData = new Account_GameData();
 		if( PlayerPrefs.HasKey( KEY_GAMEDATA ) == false ) return;
 
-		try
+		XmlSerializer serializer = new XmlSerializer( typeof( Account_GameData ) );
+		using( StringReader reader = new StringReader( PlayerPrefs.GetString( KEY_GAMEDATA ) ) )
 		{
-			XmlSerializer serializer = new XmlSerializer( typeof( Account_GameData ) );
-			using( StringReader reader = new StringReader( PlayerPrefs.GetString( KEY_GAMEDATA ) ) )
-			{
-				gameData = ( Account_GameData )serializer.Deserialize( reader );
-			}
-		}
-		catch( InvalidOperationException e )
-		{
-			Debug.LogWarning( "Account_Manager : saved game data unreadable, starting a new one. " + e.Message );
-			gameData = new Account_GameData();
+			gameData = ( Account_GameData )serializer.Deserialize( reader );
 		}
 	}
 

@@ -44,7 +44,7 @@ public class AndroidManager : MonoBehaviour
 	// 안드로이드 액티비티의 일시정지 버튼
 	public void ButtonPause_FromAndroid()
 	{
-		if(UI_InGame.instance != null && InPlayManager.Instnace.playState == StateDictionary.PlayState.PLAY && !InPlayManager.Instnace.isShowingPausePopUp) {
+		if(InPlayManager.Instnace.playState == StateDictionary.PlayState.PLAY && !InPlayManager.Instnace.isShowingPausePopUp) {
 			UI_InGame.instance.ButtonDelegate_Pause();
 		}
 	}

@@ -81,9 +81,6 @@ public class PlayerInfo : MonoBehaviour
 
 	public void Update_Info()
 	{
-		if(ball == null || team == null || team.enemyTeam == null || team.enemyGoal == null) {
-			return;
-		}
 		Vector3 pos = transform.position;
 		velocity = (pos - prevPosition) / Mathf.Max(Time.deltaTime, 0.0001f);
 		velocity.y = 0f;

@@ -32,9 +32,6 @@ public class Team : MonoBehaviour
 
 	void Update()
 	{
-		if(player == null || inPlay == null || player.Length == 0) {
-			return;
-		}
 		Update_ClosestToTheBall();
 		Update_BestPositionToAttack();
 

@@ -42,7 +42,7 @@ public class UI_CareerTeamSelect : MonoBehaviour {
 	// 리그 안의 라운드 (1 ~ 5)
 	public void ButtonDelegate_Round( int round )
 	{
-		int wanted = Get_FirstRound() + Mathf.Clamp( round, 1, 5 ) - 1;
+		int wanted = Get_FirstRound() + round - 1;
 		if( wanted > Account_Manager.instance.gameData.curRound )
 		{
 			return;

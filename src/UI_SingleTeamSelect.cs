@@ -47,7 +47,7 @@ public class UI_SingleTeamSelect : MonoBehaviour {
 
 	public void ButtonDelegate_Quater( int count )
 	{
-		InPlayManager.quaterCount = Mathf.Clamp( count, 1, 4 );
+		InPlayManager.quaterCount = count;
 		Update_Label();
 	}
 
