@@ -54,8 +54,7 @@ public static partial class Scenes
 
 	static UIButton Button(string name, Transform parent, string spriteName)
 	{
-		Sprite(name, parent, spriteName);
-		UIButton b = Find(name).AddComponent<UIButton>();
+		UIButton b = Sprite(name, parent, spriteName).gameObject.AddComponent<UIButton>();
 		b.normalSprite = spriteName;
 		return b;
 	}

@@ -89,7 +89,7 @@ public static partial class Scenes
 	static void ShotDerbyUI(Transform ui, UI_ShotDerby shotDerby)
 	{
 		foreach (string button in new[] { "btn_single_play", "btn_connect", "btn_tutorial", "btn_back" })
-			DerbyButton(button, shotDerby.transform, button);
+			Button(button, shotDerby.transform, button);
 		shotDerby.root_WaitingRoom = Add<UI_WaitingRoom>("root_WaitingRoom", shotDerby.transform, false);
 		Label("label_WaitingRoom", shotDerby.root_WaitingRoom.transform, "WAITING FOR AN OPPONENT...");
 
@@ -128,8 +128,8 @@ public static partial class Scenes
 		inGame.button_Point = inGame.button_ItemPoint.gameObject;
 		foreach (UIButton item in new[] { inGame.button_ItemPoint, inGame.button_ItemTime, inGame.button_ItemMiss, inGame.button_ItemClean })
 			item.disabledSprite = item.normalSprite + "_bought";
-		DerbyButton("button_ItemBuy", shop, "btn_buy");
-		DerbyButton("button_ItemStart", shop, "btn_start");
+		Button("button_ItemBuy", shop, "btn_buy");
+		Button("button_ItemStart", shop, "btn_start");
 		Label("label_CoinWill", Part(inGame, "root_CoinWill", shop), "BUY THIS ITEM FOR 10,000 COINS?");
 		Label("label_CoinScarce", Part(inGame, "root_CoinScarce", shop), "NOT ENOUGH COINS");
 
@@ -153,13 +153,6 @@ public static partial class Scenes
 		Wire(inGame);
 	}
 
-	static UIButton DerbyButton(string name, Transform parent, string spriteName)
-	{
-		UIButton b = Sprite(name, parent, spriteName).gameObject.AddComponent<UIButton>();
-		b.normalSprite = spriteName;
-		return b;
-	}
-
 	// a hidden part of the screen, the script's GameObject field of that name
 	static Transform Part(MonoBehaviour script, string name, Transform parent)
 	{
@@ -175,7 +168,7 @@ public static partial class Scenes
 		{
 			FieldInfo f = script.GetType().GetField(name);
 			Component c;
-			if (f.FieldType == typeof(UIButton)) c = DerbyButton(name, parent, name.Replace("button_", "btn_").ToLower());
+			if (f.FieldType == typeof(UIButton)) c = Button(name, parent, name.Replace("button_", "btn_").ToLower());
 			else if (f.FieldType == typeof(UILabel)) c = Label(name, parent);
 			else c = Sprite(name, parent, name.Replace("sprite_", "").ToLower());
 			c.gameObject.SetActive(active);

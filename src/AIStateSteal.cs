@@ -204,7 +204,6 @@ public class AIStateSteal : AIState
 			player.movingControl.LookAt(targetPlayer.transform);
 		}
 
-		player.animationControl.enableSteal = false;
-		player.animationControl.CrossFade_StateName(StateDictionary.PlayerAnimationState.Steal, 0.1f, false);
+		player.animationControl.PlaySteal();
 	}
 }

@@ -482,7 +482,6 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 		// 코인과 함께 저장
 		Account_Manager.instance.IncrementCoin(coin);
-		Account_Manager.instance.SaveGameData();
 
 		UI_ShotDerbyIngame.instance.Init_SingleResult(curScore, coin, isBest);
 	}

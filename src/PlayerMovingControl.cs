@@ -6,7 +6,6 @@ public class PlayerMovingControl : MonoBehaviour
 	public PlayerInfo player;
 	public float forwardSpeed = 5f;
 	public float dribbleSpeed = 4f;
-	public float turnSpeed = 720f;
 	public float arriveDistance = 0.1f;
 	public float keepDistance = 0.8f;	// 다른 선수와 겹치지 않는 거리
 

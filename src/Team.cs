@@ -216,9 +216,6 @@ public class Team : MonoBehaviour
 	{
 		BoosterOff();
 		Clear();
-		for(int i = 0; i < player.Length; i++) {
-			player[i].movingControl.Stop();
-		}
 	}
 
 	// 쿼터 시작 : 공격팀은 스로인 위치, 수비팀은 자기 골대 앞
@@ -250,9 +247,6 @@ public class Team : MonoBehaviour
 	{
 		BoosterOff();
 		Clear();
-		for(int i = 0; i < player.Length; i++) {
-			player[i].movingControl.Stop();
-		}
 		if(isUserTeam) {
 			Input_Manager.Instance.GameEnd();
 			if(userPlayer != null) {
