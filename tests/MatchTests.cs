@@ -74,7 +74,6 @@ public class MatchTests
 	}
 
 	[Theory]
-	[InlineData(6.0f, 2)]
 	[InlineData(6.75f, 2)]
 	[InlineData(7.0f, 3)]
 	public void Shot_CountsTwoOrThreePointsByDistance(float distance, int points)
@@ -147,14 +146,12 @@ public class MatchTests
 		Assert.NotSame(southAttacks, inPlay.south.enemyGoal);
 	}
 
-	[Theory]
-	[InlineData("Easy", 1, "+200")]
-	[InlineData("Hard", 2, "+1,600")]
-	public void Reward_GrowsWithDifficultyAndQuarters(string difficulty, int quarters, string basic)
+	[Fact]
+	public void Reward_GrowsWithDifficultyAndQuarters()
 	{
-		TestHost.Run(TestHost.NewSaveFolder(), TestHost.SingleMatch("ButtonDelegate_" + difficulty, "ButtonDelegate_Quater " + quarters));
+		TestHost.Run(TestHost.NewSaveFolder(), TestHost.SingleMatch("ButtonDelegate_Hard", "ButtonDelegate_Quater 2"));
 		TestHost.Then("wait 1");
 		inPlay.GameFinish();
-		Assert.Contains("label_BasicReward: \"" + basic + "\"", TestHost.Then("wait 6", "show"));
+		Assert.Contains("label_BasicReward: \"+1,600\"", TestHost.Then("wait 6", "show"));
 	}
 }

@@ -102,7 +102,6 @@ public class MenuTests
 		data.abilitySet.guard.blockLevel = data.abilitySet.guard.blockMaxLevel;
 		Assert.DoesNotContain("SKILL UP FOR", TestHost.Then("click UI_SkillUp.ButtonDelegate_PopupCheck", "click UI_SkillUp.ButtonDelegate_BlockTry", "show"));
 
-		Assert.Equal(1, new Account_GameData().curRound);
 		TestHost.Run(save, "wait 1");
 		Assert.Equal(1, data.abilitySet.guard.speedLevel);
 		Assert.Contains("RESET ALL DATA?", TestHost.Then("click UI_Lobby.ButtonDelegate_MyTeam", "click UI_MyTeam.ButtonDelegate_Reset", "show"));

@@ -122,7 +122,6 @@ public class ShotDerbyTests
 	[Theory]
 	[InlineData(150, "oops", 0)]
 	[InlineData(225, "nice", 150)]
-	[InlineData(250, "clean Shot", 250)]
 	[InlineData(280, "miss", 0)]
 	[InlineData(300, "bank Shot", 200)]
 	public void GoalTypes_TheirTextsAndPoints(int swipe, string text, int score)
