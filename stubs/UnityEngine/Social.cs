@@ -36,7 +36,6 @@ namespace UnityEngine
 			if (callback != null) callback(user.authenticated);
 		}
 
-
 		// Signs in at once (the callback runs inside Authenticate); a failed sign-in leaves the user signed out.
 		class LocalUser : ILocalUser
 		{
