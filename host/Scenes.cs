@@ -59,6 +59,10 @@ public static partial class Scenes
 		return b;
 	}
 
+	// NGUI's UIRoot scale: a unit of a screen's UI is a screen pixel from the screen's centre; the point at screen (x, y)
+	static void PixelUnits(Transform ui) { ui.localScale = Vector3.one * (2f / Screen.height); }
+	static Vector3 ScreenPixel(float x, float y) { return new Vector3(x - Screen.width / 2f, y - Screen.height / 2f, 0f); }
+
 	static UI_Follow3D Follow(string name, Transform parent, string text)
 	{
 		GameObject go = Obj(name, parent, false);
@@ -154,13 +158,12 @@ public static partial class Scenes
 			typeof(UI_InGame).GetField(reward).SetValue(inGame, Label(reward, result));
 		inGame.button_Next = Button("button_Next", inGame.root_CareerResult.transform, "btn_next");
 		inGame.root_Joystick = Obj("root_Joystick", t, false);
-		// NGUI's UIRoot scale: a unit of the match's UI is a screen pixel from the screen's centre. The pad sits
-		// in the lower left (screen 200, 160); a touch off its centre moves the handle up to the radius.
-		t.localScale = Vector3.one * (2f / Screen.height);
+		// the pad sits in the lower left (screen 200, 160); a touch off its centre moves the handle up to the radius
+		PixelUnits(t);
 		UI_JoyStick pad = inGame.root_Joystick.AddComponent<UI_JoyStick>();
 		pad.uiCam = inGame.uiCam;
 		pad.centerPos = Obj("centerPos", pad.transform).transform;
-		pad.centerPos.localPosition = new Vector3(200f - Screen.width / 2f, 160f - Screen.height / 2f, 0f);
+		pad.centerPos.localPosition = ScreenPixel(200f, 160f);
 		pad.handle = Obj("handle", pad.centerPos).transform;
 		pad.radius = 50f;
 		inGame.arrowToPlayer = Obj("arrowToPlayer", t, false);

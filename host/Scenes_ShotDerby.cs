@@ -113,9 +113,9 @@ public static partial class Scenes
 		inGame.label_BestScore.text = inGame.label_CurScore.text = "0";
 		inGame.label_Time.text = "60.00";
 		inGame.sprite_Gage.fillAmount = inGame.sprite_FeverGage.fillAmount = 0f;
-		// a unit of the screen is a screen pixel from its centre; the pause button, 80 pixels at (240, 60), takes its touches
-		t.localScale = Vector3.one * (2f / Screen.height);
-		inGame.button_Pause.transform.localPosition = new Vector3(240f - Screen.width / 2f, 60f - Screen.height / 2f, 0f);
+		// the pause button, 80 pixels at (240, 60), takes its touches
+		PixelUnits(t);
+		inGame.button_Pause.transform.localPosition = ScreenPixel(240f, 60f);
 		inGame.button_Pause.GetComponent<UISprite>().width = inGame.button_Pause.GetComponent<UISprite>().height = 80;
 		inGame.button_Pause.gameObject.AddComponent<BoxCollider>();
 
