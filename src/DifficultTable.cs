@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 [System.Serializable]
 public class DifficultTableInfo{
@@ -192,22 +193,22 @@ public class DifficultTable : MonoBehaviour {
 		for(int i = 0;i < roundArray.Length; i++){
 			int offset = i+3;
 			DifficultTableInfo temp = roundArray[i] = new DifficultTableInfo();
-			temp.blockProbability = float.Parse(data1[offset]);
-			temp.blockRange = float.Parse(data6[offset]);
-			temp.stealInterval = float.Parse(data2[offset]);
-			temp.stealSuccess = float.Parse(data3[offset]);
-			temp.speed = float.Parse(data4[offset]);
-			temp.shootSuccess = float.Parse(data5[offset]);
-			temp.shootIgnoreProbability = float.Parse(data7[offset]);
-			temp.shootIgnoreTime = float.Parse(data8[offset]);
-			temp.passIgnoreProbability = float.Parse(data9[offset]);
-			temp.passIgnoreTime = float.Parse(data10[offset]);
-			temp.followIgnoreProbability = float.Parse(data11[offset]);
-			temp.followIgnoreTimeMin = float.Parse(data12[offset]);
-			temp.followIgnoreTimeMax = float.Parse(data13[offset]);
-			temp.reboundIgnoreProbability = float.Parse(data14[offset]);
-			temp.reboundIgnoreTimeMin = float.Parse(data15[offset]);
-			temp.reboundIgnoreTimeMax = float.Parse(data16[offset]);
+			temp.blockProbability = float.Parse(data1[offset], CultureInfo.InvariantCulture);
+			temp.blockRange = float.Parse(data6[offset], CultureInfo.InvariantCulture);
+			temp.stealInterval = float.Parse(data2[offset], CultureInfo.InvariantCulture);
+			temp.stealSuccess = float.Parse(data3[offset], CultureInfo.InvariantCulture);
+			temp.speed = float.Parse(data4[offset], CultureInfo.InvariantCulture);
+			temp.shootSuccess = float.Parse(data5[offset], CultureInfo.InvariantCulture);
+			temp.shootIgnoreProbability = float.Parse(data7[offset], CultureInfo.InvariantCulture);
+			temp.shootIgnoreTime = float.Parse(data8[offset], CultureInfo.InvariantCulture);
+			temp.passIgnoreProbability = float.Parse(data9[offset], CultureInfo.InvariantCulture);
+			temp.passIgnoreTime = float.Parse(data10[offset], CultureInfo.InvariantCulture);
+			temp.followIgnoreProbability = float.Parse(data11[offset], CultureInfo.InvariantCulture);
+			temp.followIgnoreTimeMin = float.Parse(data12[offset], CultureInfo.InvariantCulture);
+			temp.followIgnoreTimeMax = float.Parse(data13[offset], CultureInfo.InvariantCulture);
+			temp.reboundIgnoreProbability = float.Parse(data14[offset], CultureInfo.InvariantCulture);
+			temp.reboundIgnoreTimeMin = float.Parse(data15[offset], CultureInfo.InvariantCulture);
+			temp.reboundIgnoreTimeMax = float.Parse(data16[offset], CultureInfo.InvariantCulture);
 		}
 	}
 

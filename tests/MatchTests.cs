@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -60,7 +61,11 @@ public class MatchTests
 		Assert.Equal(1f + 1.2f * 2, inPlay.south.guard.reboundUserRange, 3);
 		// the round's block range scales the AI's block collider, and outlasts the model swap
 		Assert.Equal(1.05f, inPlay.north.guard.GetComponentInChildren<BoxCollider>().size.x, 3);
-		TestHost.Run(save, TestHost.SingleMatch("ButtonDelegate_Hard"));
+		// on a machine whose decimals take a comma the table reads the same
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { TestHost.Run(save, TestHost.SingleMatch("ButtonDelegate_Hard")); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal(1.3f, inPlay.north.guard.GetComponentInChildren<BoxCollider>().size.x, 3);
 	}
 
