@@ -54,7 +54,7 @@ public class GameHost
 			}
 		}
 		catch (IndexOutOfRangeException) { output.WriteLine("host: missing argument for " + w[0]); }
-		catch (FormatException) { output.WriteLine("host: bad argument in: " + line); }
+		catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException) { output.WriteLine("host: bad argument in: " + line); }
 		return true;
 	}
 
@@ -82,6 +82,7 @@ public class GameHost
 	void Click(string target, string argument)
 	{
 		int dot = target.LastIndexOf('.');
+		if (dot < 0) throw new FormatException();
 		string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
 		Component script = null;
 		foreach (GameObject go in Engine.SceneObjects())

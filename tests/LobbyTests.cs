@@ -17,6 +17,10 @@ public class LobbyTests
 		Assert.Contains("Label_Play: \"PLAY\"", shown);
 		Assert.Contains("button_Sound: sprite btn_sound_on", shown);
 		Assert.Contains("bgm_Lobby", GameObject.Find("source_BGM").GetComponent<AudioSource>().played);
+		// a click the host can't read is reported, and the game runs on
+		string bad = TestHost.Then("click UI_Lobby", "click UI_SingleTeamSelect.ButtonDelegate_Quater", "show");
+		Assert.Equal(2, bad.Split("host: bad argument").Length - 1);
+		Assert.Contains("Label_Title: \"FREE STYLE\"", bad);
 	}
 
 	[Fact]
