@@ -40,7 +40,7 @@ public class AIStateManMarking : AIState
 		{
 			this.targetPlayer = Get_DefenceTargetPlayer();
 			
-			if(Vector3.Distance(this.targetPlayer.transform.position, this.player.transform.position) < 3f)
+			if(this.targetPlayer && Vector3.Distance(this.targetPlayer.transform.position, this.player.transform.position) < 3f)
 				this.player.animationControl.CrossFade_StateName(StateDictionary.PlayerAnimationState.Marking, 0.2f, true);
 			else
 				this.player.animationControl.CrossFade_StateName(StateDictionary.PlayerAnimationState.Idle, 0.2f, true);			
@@ -208,6 +208,7 @@ public class AIStateManMarking : AIState
 					return;
 				}
 			}
+			else	return;
 			
 			if(this.player.speed < 1f && Vector3.Distance(this.targetPlayer.transform.position, this.player.transform.position) < 3f)
 			{

@@ -37,6 +37,7 @@ public class BoosterEffect : MonoBehaviour {
 				Color color = sr.material.color;
 				color.a = 0.2f;
 				sr.material.color = color;
+				Destroy(sr.material, 0.3f);
 			}
 			Destroy(anim.gameObject, 0.3f);
 		}

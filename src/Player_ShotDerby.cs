@@ -113,7 +113,7 @@ public class Player_ShotDerby : MonoBehaviour
 		float t = 0f;
 		while(true)
 		{
-			t = Mathf.Clamp(t + Time.deltaTime * speed, 0f, 1f) / time;
+			t = Mathf.Clamp(t + Time.deltaTime * speed / time, 0f, 1f);
 			this.transform.rotation = Quaternion.Lerp(start, desti, t);
 			
 			if(t >= 1f)

@@ -616,6 +616,7 @@ public class UI_ShotDerbyIngame : MonoBehaviour {
     {
         this.label_MyCoin.text = UI_Account.instance.label_Coin.text;
 
+        this.curSelectedItem = -1;
         this.ButtonDelegate_ItemPoint(this.button_Point);
     }
 
