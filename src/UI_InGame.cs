@@ -403,9 +403,9 @@ public class UI_InGame : MonoBehaviour {
 				Account_Manager.instance.IncrementAchievement(AchievementHelper.Achievement_Single_WinCount100);
 				Account_Manager.instance.IncrementAchievement(AchievementHelper.Achievement_Single_WinCount500);
 				Account_Manager.instance.IncrementAchievement(AchievementHelper.Achievement_Single_WinCount1000);
-				Account_Manager.instance.IncrementAchievement(AchievementHelper.Achievement_Single_SpecialAction5);
-				Account_Manager.instance.IncrementAchievement(AchievementHelper.Achievement_Single_SpecialAction20);
-				Account_Manager.instance.IncrementAchievement(AchievementHelper.Achievement_Single_SpecialAction50);
+				Account_Manager.instance.IncrementAchievement(AchievementHelper.Achievement_Single_SpecialAction5, specialShootCount);
+				Account_Manager.instance.IncrementAchievement(AchievementHelper.Achievement_Single_SpecialAction20, specialShootCount);
+				Account_Manager.instance.IncrementAchievement(AchievementHelper.Achievement_Single_SpecialAction50, specialShootCount);
 			}
 			
 			if(!win && !draw){

@@ -60,6 +60,7 @@ public class UI_JoyStick : MonoBehaviour {
 	public void Pad_OnPress()
 	{
 		StopCoroutine( "Co_CheckMove");
+		StopCoroutine( "Co_ReturnCenter");
 		StartCoroutine( "Co_CheckMove" );
 		
 		pressedTouch = UICamera.currentTouch;

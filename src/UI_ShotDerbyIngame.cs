@@ -429,14 +429,14 @@ public class UI_ShotDerbyIngame : MonoBehaviour {
         if (totalScore <= 0)
             return;
 
+        if (this.coBallMove != null)
+            this.StopCoroutine(this.coBallMove);
+
         if (fscore1 == fscore2)
         {
             this.Set_BallGage(0.5f);
             return;
         }
-
-        if (this.coBallMove != null)
-            this.StopCoroutine(this.coBallMove);
 
         this.coBallMove = Co_BallMove(fscore1, totalScore);
         this.StartCoroutine(coBallMove);
