@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using StateDictionary;
 
-// Jobs 4, 5 and 6 through the host's scenes: the user plays the south team. Then the rules they rest on.
+// Playing as the user, the booster and pause through the host's scenes: the user plays the south team. Then the rules they rest on.
 public class InputTests
 {
 	static InPlayManager inPlay { get { return InPlayManager.Instnace; } }

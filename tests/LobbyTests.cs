@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 and 2 through the host's own scenes.
+// The start and the sound switch through the host's own scenes.
 public class LobbyTests
 {
 	static string NewSaveFolder() { return TestHost.NewSaveFolder(); }

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3, 10 and 16 through the host's scenes, then the rules the match rests on.
+// The single match, difficulty and abilities, ads and Android events through the host's scenes, then the rules the match rests on.
 public class MatchTests
 {
 	static InPlayManager inPlay { get { return InPlayManager.Instnace; } }

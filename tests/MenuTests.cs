@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-// Jobs 7, 8, 9, 14 and 15 through the host's scenes, then the rules they rest on.
+// The result buttons, career, My Team, more coins and sign-in through the host's scenes, then the rules they rest on.
 public class MenuTests
 {
 	static Account_GameData data { get { return Account_Manager.instance.gameData; } }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11, 12 and 13 through the host's own scenes, and the shot derby's scoring rules.
+// The shot derby, its tutorial and the waiting room through the host's own scenes, and the shot derby's scoring rules.
 public class ShotDerbyTests
 {
 	// a swipe up of dy pixels in the lower screen (at the first spot 250 is clean, shorter falls short, longer hits the board)
@@ -29,7 +29,7 @@ public class ShotDerbyTests
 	}
 
 	[Fact]
-	public void Job11_ItemShop_Shooting_Result_Pause_AndTheResultButtons()
+	public void ItemShop_Shooting_Result_Pause_AndTheResultButtons()
 	{
 		string save = TestHost.NewSaveFolder();
 		string shop = Open(save, 15000);
@@ -80,7 +80,7 @@ public class ShotDerbyTests
 	}
 
 	[Fact]
-	public void Job12_TutorialTheFirstTime_StepsAndPopups_FinishingIsSaved()
+	public void TutorialTheFirstTime_StepsAndPopups_FinishingIsSaved()
 	{
 		string save = TestHost.NewSaveFolder();
 		string guide = Open(save, 0, false);
@@ -110,7 +110,7 @@ public class ShotDerbyTests
 	}
 
 	[Fact]
-	public void Job13_ConnectOpensTheWaitingRoom()
+	public void Connect_OpensTheWaitingRoom()
 	{
 		string shown = TestHost.Run(TestHost.NewSaveFolder(), "wait 1", "click UI_Lobby.ButtonDelegate_ShotDerby", "click UI_ShotDerby.ButtonDelegate_Connect", "show");
 		Assert.Contains("WAITING FOR AN OPPONENT", shown);
