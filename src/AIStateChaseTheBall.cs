@@ -214,9 +214,9 @@ public class AIStateChaseTheBall : AIState {
 		} else {
 			param = b / -a;
 			
-			float		temp = Mathf.Sqrt(a * param * param + 2f * b * param + c);
+			float		closestDistance = Mathf.Sqrt(a * param * param + 2f * b * param + c);
 			
-			if(param >= 0.0f && temp < 1f)
+			if(param >= 0.0f && closestDistance < 1f)
 				return param;
 			else
 				return -1.0f;

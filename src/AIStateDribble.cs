@@ -163,9 +163,9 @@ public class AIStateDribble : AIState
 		
 		int teamCnt = 0;
 		
-		for(LinkedListNode<PlayerInfo> player = this.player.neighbors.First; player != null; player = player.Next)
+		for(LinkedListNode<PlayerInfo> node = this.player.neighbors.First; node != null; node = node.Next)
 		{
-			PlayerInfo p = player.Value;
+			PlayerInfo p = node.Value;
 			
 			if(p.team == this.player.team)	teamCnt++;
 			

@@ -63,21 +63,21 @@ public class AIStateRoaming : AIState
 			movintState = StateDictionary.MovingState.TO_OPEN_SPACE;
 		}else if(player.locationDegree  >= 1 ){
 
-			float temp = toTheGoalFactor;
+			float factor = toTheGoalFactor;
 
 			switch(player.playerPosition){
 			case StateDictionary.PlayerPosition.CENTER:
-				temp = toTheGoalFactor * 3.5f;
+				factor = toTheGoalFactor * 3.5f;
 				break;
 			case StateDictionary.PlayerPosition.GUARD:
-				temp = toTheGoalFactor * 0.5f;
+				factor = toTheGoalFactor * 0.5f;
 				break;
 			case StateDictionary.PlayerPosition.FORWARD:
-				temp = toTheGoalFactor * 1.0f;
+				factor = toTheGoalFactor * 1.0f;
 				break;
 			}
 
-			target = player.transform.position + (player.openDirection + player.enemyGoalDirection * temp).normalized * 3;
+			target = player.transform.position + (player.openDirection + player.enemyGoalDirection * factor).normalized * 3;
 			movintState = StateDictionary.MovingState.TO_ENEMY_GOAL;
 		}else{
 			target = player.team.enemyGoal.transform.position + player.openDirection * 3;

@@ -388,10 +388,10 @@ public class AIStateShoot : AIState
 		
 		float desireTotalFlyTime = desiredInflateTime + desireDraftTime; 
 			
-		Vector3 temp2 = forwardDir.normalized * (forwardSpeed / desireTotalFlyTime);
-		temp2.y = desiredJumpVelocityY;	//피크 시점에서의 점프 속도를 적용한다.
+		Vector3 velocity = forwardDir.normalized * (forwardSpeed / desireTotalFlyTime);
+		velocity.y = desiredJumpVelocityY;	//피크 시점에서의 점프 속도를 적용한다.
 		
-		return temp2;
+		return velocity;
 	}
 
 	public override void ActionState()
@@ -611,7 +611,7 @@ public class AIStateShoot : AIState
 
 		float curDis = dis;
 		float curRate = 0;
-		float speed = (float)1 / (float)wantedTime;
+		float speed = 1f / wantedTime;
 		while(true){
 			curRate = Mathf.Clamp(curRate + Time.deltaTime * speed, 0, 1);
 			
