@@ -144,7 +144,7 @@ public partial class InPlayManager : MonoBehaviour
 	[HideInInspector]
 	public bool isShowingPausePopUp = false;
 	
-    static Dictionary<string, int> kc = new Dictionary<string, int>
+    static Dictionary<string, int> languageIndexByCode = new Dictionary<string, int>
 	{
 		{"en", 0},
 		{"ar", 1},
@@ -545,9 +545,9 @@ public partial class InPlayManager : MonoBehaviour
 			curUserTeamGoal = StateDictionary.TeamID.NORTH_TEAM;
 		}
 		
-		int colorIndex = northGoal.score;
+		int northScore = northGoal.score;
 		northGoal.score = southGoal.score;
-		southGoal.score = colorIndex;
+		southGoal.score = northScore;
 		Court_SetTeamInfo();
 	}
 	

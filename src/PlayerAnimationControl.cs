@@ -80,7 +80,7 @@ public class PlayerAnimationControl : MonoBehaviour {
 	void LateUpdate()
 	{
 		if(isJumping && blockJump) {
-			float height = animator.GetFloat("JumpHeight") * ikSpeed;
+			float height = animator.GetFloat("JumpHeight") * 10f;
 			Vector3 tempPos = this.transform.localPosition;
 			tempPos.y = height * enableJumpHeight;
 			this.transform.localPosition = tempPos;
@@ -123,7 +123,7 @@ public class PlayerAnimationControl : MonoBehaviour {
 		bipedIK.solvers.leftHand.IKPositionWeight = leftWeight;
 
 		if(forwardDist < 0f) { forwardDist = 0f; }
-		if(rightDist > ikReleaseSpeed) { rightDist = ikReleaseSpeed; }
+		if(rightDist > 0.1f) { rightDist = 0.1f; }
 
 		Vector3 leftHandIKPos = player.transform.position +
 			player.transform.forward * forwardDist + player.transform.right * rightDist + player.transform.up * upDist;

@@ -32,9 +32,9 @@ public class PlayerMovingControl : MonoBehaviour
 		pos.y = 0f;
 		// 코트 안 (조금 밖까지) 으로만 이동
 		if(player != null && player.zoneSystem != null) {
-			Vector3 a = player.zoneSystem.leftTop.position, b = player.zoneSystem.rightBottom.position;
-			pos.x = Mathf.Clamp(pos.x, Mathf.Min(a.x, b.x) - courtMargin, Mathf.Max(a.x, b.x) + courtMargin);
-			pos.z = Mathf.Clamp(pos.z, Mathf.Min(a.z, b.z) - courtMargin, Mathf.Max(a.z, b.z) + courtMargin);
+			Vector3 leftTop = player.zoneSystem.leftTop.position, rightBottom = player.zoneSystem.rightBottom.position;
+			pos.x = Mathf.Clamp(pos.x, Mathf.Min(leftTop.x, rightBottom.x) - courtMargin, Mathf.Max(leftTop.x, rightBottom.x) + courtMargin);
+			pos.z = Mathf.Clamp(pos.z, Mathf.Min(leftTop.z, rightBottom.z) - courtMargin, Mathf.Max(leftTop.z, rightBottom.z) + courtMargin);
 		}
 		groundDestination = pos;
 		hasDestination = true;

@@ -72,12 +72,12 @@ public class ShootScope : MonoBehaviour {
 
     void AddPoint_Circle(Vector3 startPos, float dis, float dir, LineRenderer lr) {
 
-        float lnum = 3f;
+        float angleStep = 3f;
         float radius = dis;
         
         list_LinePoint.Add(startPos);
 
-        for(float i=0;i<=180f;i+=lnum) {
+        for(float i=0;i<=180f;i+=angleStep) {
             float cos = Mathf.Cos(i * Mathf.Deg2Rad);
             float sin = Mathf.Sin(i * Mathf.Deg2Rad);
 
@@ -208,10 +208,10 @@ public class ShootScope : MonoBehaviour {
         float conRightTime = 1f + curPosTable.successTimeForScope[scopeIndex - 1];
 
         releseTime = Mathf.Clamp(releseTime, 0f, 2f);
-        int al = Mathf.Clamp((int)(releseTime / 0.25f) - 1, 0, curPosTable.sucessAddTime.Length);
+        int addTimeIndex = Mathf.Clamp((int)(releseTime / 0.25f) - 1, 0, curPosTable.sucessAddTime.Length);
 
         float randomNumDouble = Random.Range(curPosTable.uncertaintyScope_Min[scopeIndex - 1], curPosTable.uncertaintyScope_Max[scopeIndex - 1] + 1);
-        float timeAdd = (-curPosTable.sucessAddTime[al]) + (curPosTable.sucessAddTime[al] * 2f) / 11f
+        float timeAdd = (-curPosTable.sucessAddTime[addTimeIndex]) + (curPosTable.sucessAddTime[addTimeIndex] * 2f) / 11f
                         * randomNumDouble;
         
         releseTime += timeAdd;
