@@ -5,8 +5,8 @@ public class PlayerDribble_Shotderby : PlayerBase_ShotDerby
 	Vector3 swipeStartPos			= Vector3.zero;
 	Vector3 swipeEndPos				= Vector3.zero;
 	
-	float heightA;
-	float heightB;
+	float screenHeight;
+	float fullSwipeHeight;
 	
 	bool isDown;
 
@@ -16,8 +16,8 @@ public class PlayerDribble_Shotderby : PlayerBase_ShotDerby
 	{
 		stateType = PlayerState_ShotDerby.ShotDerby_Dribble;
 
-		heightA = Screen.height;
-		heightB = heightA * 0.66f;
+		screenHeight = Screen.height;
+		fullSwipeHeight = screenHeight * 0.66f;
 	}
 
 	public override void StateAction_Start()
@@ -108,7 +108,7 @@ public class PlayerDribble_Shotderby : PlayerBase_ShotDerby
 		swipeEndPos = Input.mousePosition;
 
 		float swipeRate;
-		swipeRate = Mathf.Clamp((swipeEndPos.y - swipeStartPos.y) / heightB, 0f, 1f);
+		swipeRate = Mathf.Clamp((swipeEndPos.y - swipeStartPos.y) / fullSwipeHeight, 0f, 1f);
 
 		// 파워게이지
 		float curFillAmount = UI_ShotDerbyIngame.instance.sprite_Gage.fillAmount;
@@ -138,7 +138,7 @@ public class PlayerDribble_Shotderby : PlayerBase_ShotDerby
 		Vector3 shootPos = Vector3.zero;
 		float shootForwardDis = player.RotationToGoal().magnitude;
 
-		float swipeRate = Mathf.Clamp(shootDir.z / heightB, 0f, 1f);
+		float swipeRate = Mathf.Clamp(shootDir.z / fullSwipeHeight, 0f, 1f);
 		float cleanDis = Get_CleanDis();
 		
 		float offsetDis = (swipeRate - cleanDis) * 3f;

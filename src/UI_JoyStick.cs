@@ -107,9 +107,9 @@ public class UI_JoyStick : MonoBehaviour {
 				Vector3 touchPos = new Vector3( pressedTouch.pos.x, pressedTouch.pos.y, 0);
 
 				// 변수 얻기 : 조이 패드의 중심 위치(uiCam.WorldToViewToPoint >> 뷰포트 좌표)
-				float fwidth = (float)UnityEngine.Screen.width;
+				float fwidth = UnityEngine.Screen.width;
 				
-				float fhegith = (float)UnityEngine.Screen.height;
+				float fhegith = UnityEngine.Screen.height;
 				
 				Vector3 center = uiCam.WorldToViewportPoint(centerPos.position);
 				center.x *= fwidth;

@@ -35,7 +35,7 @@ public class UI_Lobby : MonoBehaviour {
 		Localization.language = "English";
 
 		float vol = PlayerPrefs.GetFloat("Sound", 1f);
-		SetVolume( vol );
+		SetSoundButton( vol );
 
 		if( InPlayManager.isReStart == false )
 		{
@@ -177,17 +177,17 @@ public class UI_Lobby : MonoBehaviour {
 		float vol = PlayerPrefs.GetFloat("Sound", 1f);
 		if( vol > 0 )
 		{
-			SetVolume( 0 );
+			SetSoundButton( 0 );
 		}
 		else
 		{
-			SetVolume( 1f );
+			SetSoundButton( 1f );
 		}
 
 		Sound_Manager.SwitchVolume_All();
 	}
 
-	void SetVolume( float vol )
+	void SetSoundButton( float vol )
 	{
 		if( vol > 0 ) {
 			button_Sound.normalSprite = "btn_sound_on";

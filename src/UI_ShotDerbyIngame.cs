@@ -142,16 +142,14 @@ public class UI_ShotDerbyIngame : MonoBehaviour {
 
     public void Init_TutorialPopUp(int step)
     {
-        int spriteLabel = step;
-
-        if (spriteLabel == 0)
+        if (step == 0)
         {
             this.root_Tutorial.SetActive(true);
         }
         else
         {
             this.root_TutorialPopup.SetActive(true);
-            switch (spriteLabel)
+            switch (step)
             {
                 case 1:
                     this.sprite_TutorialText.spriteName = "txt_tryitagain";
@@ -422,9 +420,9 @@ public class UI_ShotDerbyIngame : MonoBehaviour {
 
         float defaultValue = 5000;
 
-        float fscore1 = (float)myScore + defaultValue;
-        float fscore2 = (float)enemyScore + defaultValue;
-        float totalScore = fscore1 + fscore2;
+        float myGageScore = myScore + defaultValue;
+        float enemyGageScore = enemyScore + defaultValue;
+        float totalScore = myGageScore + enemyGageScore;
 
         if (totalScore <= 0)
             return;
@@ -432,20 +430,20 @@ public class UI_ShotDerbyIngame : MonoBehaviour {
         if (this.coBallMove != null)
             this.StopCoroutine(this.coBallMove);
 
-        if (fscore1 == fscore2)
+        if (myGageScore == enemyGageScore)
         {
             this.Set_BallGage(0.5f);
             return;
         }
 
-        this.coBallMove = Co_BallMove(fscore1, totalScore);
+        this.coBallMove = Co_BallMove(myGageScore, totalScore);
         this.StartCoroutine(coBallMove);
 
     }
 
-    IEnumerator Co_BallMove(float fscore1, float totalScore)
+    IEnumerator Co_BallMove(float myGageScore, float totalScore)
     {
-        float targetValue = fscore1 / totalScore;
+        float targetValue = myGageScore / totalScore;
         float curValue = this.sprite_GageLeft.fillAmount;
         float dirValue = 0f;
 
