@@ -217,7 +217,7 @@ public static partial class Scenes
 		input.player = info;
 		input.selectedEffectPrefab = selectedEffectPrefab;
 
-		GameObject model = (GameObject)UnityEngine.Object.Instantiate(modelPrefab);
+		GameObject model = UnityEngine.Object.Instantiate(modelPrefab);
 		model.name = "Model";
 		model.transform.SetParent(go.transform, false);
 		info.model = model.transform;

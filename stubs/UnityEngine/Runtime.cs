@@ -90,7 +90,7 @@ namespace UnityEngine
 		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); axes.Clear(); mousePosition = Vector3.zero; }
 	}
 
-	// Kept in a file "prefs.txt" in the folder the host names, one "key<TAB>type<TAB>value" a line.
+	// Kept in a file "prefs.txt" in the folder the host names, one "key<TAB>value" a line.
 	public static class PlayerPrefs
 	{
 		static string folder = ".";
